@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class FPSDisplay : MonoBehaviour
+{
+
+	float timeA;
+	public int fps;
+	public int lastFPS;
+	public GUIStyle textStyle;
+
+	// Use this for initialization
+	void Start()
+	{
+		timeA = Time.timeSinceLevelLoad;
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		// Counts frames in roughly one-second windows; the +1 counts the frame that closes the
+		// window.
+		if (Time.timeSinceLevelLoad - timeA <= 1)
+		{
+			fps++;
+		}
+		else
+		{
+			lastFPS = fps + 1;
+			timeA = Time.timeSinceLevelLoad;
+			fps = 0;
+		}
+	}
+
+	void OnGUI()
+	{
+		GUILayout.Space(50);
+		GUILayout.Label("" + lastFPS, textStyle);
+	}
+}

@@ -1,0 +1,99 @@
+using UnityEngine;
+
+public class FontHelper : MonoBehaviour
+{
+	private static FontHelper m_instance;	
+	
+	public Font fontKoreanTitle;	
+	public Font fontKoreanSmall;
+	public Font fontKoreanSmallBold;
+	
+	public Font fontEnglishTitle;	
+	public Font fontEnglishSmall;
+	public Font fontEnglishSmallBold;	
+
+	void OnDestroy ()
+	{
+		m_instance = null;
+	}
+	
+	public static FontHelper Instance
+	{
+		get
+		{
+			// The first access without a live scene object loads the "FontHelper" prefab from
+			// Resources. That prefab must exist and carry this component, or this line throws.
+			if (m_instance == null)
+			{
+				m_instance = (Resources.Load("FontHelper") as GameObject).GetComponent<FontHelper>();
+			}
+			
+			return m_instance;
+		}
+	}
+	
+	/// <summary>
+	/// A scene instance replaces whatever instance was loaded or cached earlier.
+	/// </summary>
+	void Awake ()
+	{
+	    m_instance = this;
+	}
+	
+	/// <summary>
+	/// Returns null when no flag in fontData is set. Callers must handle a null font.
+	/// </summary>
+	public static Font Get (FontType fontData)
+	{
+		Font tmp = null;
+		
+		switch (SettingsManager.LanguageType)
+		{
+		case I18NLanguage.Korean :
+			if (fontData.title)
+			{
+				tmp = Instance.fontKoreanTitle;					
+			}
+			else if (fontData.small)
+			{
+				tmp = Instance.fontKoreanSmall;				
+			}
+			else if (fontData.smallBold)
+			{
+				tmp = Instance.fontKoreanSmallBold;
+			}
+			break;
+		case I18NLanguage.English :
+			if (fontData.title)
+			{
+				tmp = Instance.fontEnglishTitle;					
+			}
+			else if (fontData.small)
+			{
+				tmp = Instance.fontEnglishSmall;				
+			}
+			else if (fontData.smallBold)
+			{
+				tmp = Instance.fontEnglishSmallBold;
+			}
+			break;
+		// Languages other than Korean and English fall back to the Korean font set.
+		default :
+			if (fontData.title)
+			{
+				tmp = Instance.fontKoreanTitle;					
+			}
+			else if (fontData.small)
+			{
+				tmp = Instance.fontKoreanSmall;				
+			}
+			else if (fontData.smallBold)
+			{
+				tmp = Instance.fontKoreanSmallBold;
+			}
+			break;
+		}
+								
+		return tmp;
+	}
+}

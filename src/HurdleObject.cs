@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// No own members; the behaviour comes from ObjectBase.
+/// </summary>
+public class HurdleObject : ObjectBase 
+{
+
+}

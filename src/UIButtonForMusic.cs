@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Toggles music from the UI screen, but not while the language setter is showing.
+/// </summary>
+public class UIButtonForMusic : UIButton
+{
+    public override void OnPress(bool press, Vector2 startPos)
+    {
+        base.OnPress(press, startPos);
+        if (GameManager.Instance.currentPlayType == GameManager.PlayType.UI && !IngameUIManager.Instance.isLanguageSetter)
+        {
+            if (press)
+            {
+                AudioManager.Instance.PlaySFX(AudioManager.SFXType.ButtonClick);
+                SettingsManager.Instance.SetMusic();
+                transform.localScale = new Vector3(0.9f, 0.9f, 1);
+            }
+
+            else
+            {
+                transform.localScale = Vector3.one;
+            }
+        }
+    }
+}
