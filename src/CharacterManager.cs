@@ -765,6 +765,59 @@ public class CharacterManager : ObjectBase
     }
 
     /// <summary>
+    /// Started by CameraManager when the stage's saved block count is above 28. Each day lays the
+    /// shaft from the top again, so this drops the team past the skipCount blocks dug on earlier days.
+    /// It skips two rows (14 blocks) at a time, the period of the snaking shaft, so the team keeps its
+    /// heading and formation, and _UpdateDig's row test (breakBlockCount + 3) % 7 stays in step.
+    /// Skipped blocks are not counted as broken today, so blockCounts does not count them twice.
+    /// </summary>
+    IEnumerator SkipLines()
+    {
+        // The camera follows the team down from here, so the Wait state does not start this again.
+        CameraManager.Instance.SetState(CameraManager.CameraState.Digging);
+        List<BlockObject> blocks = BlockManager.Instance.currentBlockList;
+        int line = 0;
+        while (skipCount >= 14)
+        {
+            skipCount -= 14;
+            for (int i = 0; i < 14; i++)
+            {
+                blocks[0].SetState(ObjectState.Inactive);
+                blocks.RemoveAt(0);
+            }
+
+            // Two rows are laid below, as _UpdateDig lays them, with an extra side block every fifth.
+            for (int i = 0; i < 2; i++)
+            {
+                BlockManager.Instance.NextBlockLine();
+                GroundBlockManager.Instance.NextBlock();
+                BackBlockManager.Instance.NextBlock();
+                SideBlockManager.Instance.NextBlock();
+                if (line % 5 == 0)
+                {
+                    SideBlockManager.Instance.NextBlock();
+                }
+                line++;
+            }
+
+            // Two rows down; basePos moves too, so a move in progress ends on the shifted spot.
+            Vector3 down = new Vector3(0f, -2f * marginY, 0f);
+            cachedTransform.localPosition += down;
+            basePos += down;
+
+            // A hit already timed for the old front block starts over on the new one, which may
+            // need another digger in front.
+            currentBlock = blocks[0];
+            if (isNextDig)
+            {
+                isNextDig = false;
+                Dig();
+            }
+            yield return null;
+        }
+    }
+
+    /// <summary>
     /// The genie follows the second stage being unlocked, and the shoes follow the third.
     /// </summary>
     public void SetGenieEffect()
@@ -2024,4 +2077,7 @@ public class CharacterManager : ObjectBase
         BottomRightRight,
         Right
     }
+
+    // Normal is the straight line the team keeps while walking along a row.
+    public static class Arrangement { public const ArrangeType Normal = ArrangeType.Center; }
 }

@@ -12,7 +12,7 @@ public class GoldEffect : ObjectBase
     /// <summary>
     /// Target is read once here; if the gold icon moves later the coin still flies to the old spot.
     /// </summary>
-    public void setGoldEffect(int value, float speed = 5)
+    public void setGoldEffect(int value = 0, float speed = 5)
     {
         m_speed = speed;
         m_increaseValue = value;

@@ -1283,7 +1283,7 @@ public class IngameUIManager : MonoBehaviour
         m_GameManager.SaveData();
     }
 
-    public void SetFeverButton(bool isFever, CharacterObject co)
+    public void SetFeverButton(bool isFever, CharacterObject co = null)
     {
         feverButton.Set(isFever, co);
     }

@@ -14,7 +14,7 @@ public class ObjectBase : MonoBehaviour
 	public enum ObjectState
 	{
 		Active,
-		Inactive
+		Inactive, Using, Wait
 	}
 	
 	public ObjectState currentState = ObjectState.Inactive;

@@ -18,7 +18,7 @@ public class UIButtonForCopyID : UIButton
                 ClipboardManager.Instance.SetString("UserID", GameManager.ObjectId);
                 // A z scale of 0 flattens the button while it is held; release restores it.
                 transform.localScale = new Vector3(0.8f, 0.8f, 0);
-                Singleton<AndroidNotificationManager>.Instance.ShowToastNotification("UserID Copied");
+                SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.ShowToastNotification("UserID Copied");
             }
 
             else

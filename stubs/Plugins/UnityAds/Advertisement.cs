@@ -1,0 +1,32 @@
+// Stand-in for the Unity Ads plug-in (UnityEngine.Advertisements): ads are always ready, and a shown ad
+// is printed and finishes at once.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		public static void Initialize(string gameId) { }
+
+		public static bool IsReady() { return true; }
+
+		public static bool IsReady(string placementId) { return true; }
+
+		public static void Show() { Show(null, null); }
+
+		public static void Show(string placementId) { Show(placementId, null); }
+
+		public static void Show(string placementId, ShowOptions options)
+		{
+			Console.WriteLine("[ad] " + (placementId ?? "default"));
+			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	public class SessionTests : GameTest
+	{
+		[Fact]
+		public void J1_StartButtonLeavesTheTitleScreenForHomeAndStartsTheWalkThrough()
+		{
+			Assert.Equal(GameManager.PlayType.Main, GameManager.Instance.currentPlayType);
+			Play("wait 3", "tap UIButtonForGameStart", "wait 3");
+			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
+			Assert.False(IngameUIManager.isMain);
+			Assert.True(Tutorial.Instance.isPlay);
+			Assert.NotNull(HouseManager.Instance.currentHouse);
+		}
+	}
+}
