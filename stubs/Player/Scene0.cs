@@ -116,6 +116,7 @@ namespace Player
 
 			// 5. The three diggers and their manager.
 			CharacterManager characters = Add<CharacterManager>("CharacterManager");
+			characters.changeSpeed = 4f;
 			for (int i = 1; i <= 3; i++)
 			{
 				CharacterObject c = Add<CharacterObject>("character" + i, characters.transform);

@@ -26,8 +26,23 @@ namespace Game.Tests
 			foreach (string command in commands) Assert.Equal("", Game.Run(command));
 		}
 
-		/// <summary>Restarts the game, as a new process on this machine would, with what it saved.</summary>
-		protected void Restart() { Game.Start(); }
+		/// <summary>Quits and starts the game again, as a new process on this machine would, with what it saved.</summary>
+		protected void Restart()
+		{
+			Play("quit");
+			Game.Start();
+		}
+
+		/// <summary>A player past the walk-through, at home: the save is made by the game itself.</summary>
+		protected void StartReturning(Action setup = null)
+		{
+			GameManager.tutCount = 3;
+			if (setup != null) setup();
+			GameManager.Instance.SaveData();
+			Restart();
+			Play("wait 3", "tap UIButtonForGameStart", "wait 3");
+			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
+		}
 
 		public virtual void Dispose()
 		{

@@ -14,5 +14,14 @@ namespace Game.Tests
 			Assert.True(Tutorial.Instance.isPlay);
 			Assert.NotNull(HouseManager.Instance.currentHouse);
 		}
+
+		[Fact]
+		public void J1_ReturningPlayerStartsAtHomeWithoutTheWalkThrough()
+		{
+			StartReturning(() => GameManager.gold = 123);
+			Assert.False(Tutorial.Instance.isPlay);
+			Assert.Equal(123, GameManager.gold);
+			Assert.Equal(5, HouseManager.Instance.currentHouse.MaxFloor);
+		}
 	}
 }
