@@ -199,6 +199,10 @@ namespace Player
 			Add<UIButtonForMusic>("UIButtonForMusic");
 			Add<UIButtonForSound>("UIButtonForSound");
 			for (int i = 0; i < 9; i++) Add<UIButtonForLanageChange>("UIButtonForLanageChange" + i).id = i;
+			// The settings' language button: a plain UIButton sending OpenLanguageSetter (no class calls it).
+			UIButton languageButton = Add<UIButton>("UIButtonForLanguageSetter");
+			languageButton.eventReceiver = ui.gameObject;
+			languageButton.eventMethodName = "OpenLanguageSetter";
 			Add<UIButtonForSetNotification>("UIButtonForSetNotification");
 			Add<UIButtonForCredit>("UIButtonForCredit");
 			Add<UIButtonForCloseCredit>("UIButtonForCloseCredit");
@@ -207,7 +211,12 @@ namespace Player
 			Add<UIButtonForLoad>("UIButtonForLoad");
 			Add<UIButtonForAchievement>("UIButtonForAchievement");
 			Add<UIButtonForOpenReviewUI>("UIButtonForOpenReviewUI").isReviewButtonClick = true;
-			for (int i = 0; i < 3; i++) Add<UIButtonForCloseReviewUI>("UIButtonForCloseReviewUI" + i).Id = i;
+			for (int i = 0; i < 3; i++)
+			{
+				UIButtonForCloseReviewUI close = Add<UIButtonForCloseReviewUI>("UIButtonForCloseReviewUI" + i);
+				close.Id = i;
+				close.reviewOn = i < 2; // 0 rate and 1 later sit on the review variant, 2 on the other one
+			}
 			for (int i = 0; i < 5; i++) Add<UIButtonForStarButton>("UIButtonForStarButton" + i).Id = i;
 			for (int i = 0; i < 3; i++) Add<UIBUttonForPromotionPage>("UIBUttonForPromotionPage" + i).Id = i;
 

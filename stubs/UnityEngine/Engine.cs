@@ -270,8 +270,9 @@ namespace UnityEngine.StandIn
 					if (type.Assembly != typeof(Engine).Assembly)
 						foreach (Component c in owner.m_components)
 							if (type.IsInstanceOfType(c)) return c;
-					List<Component> held = SceneInstances(type);
-					if (held.Count > 0) return held[0];
+					// Only a component of that very type: a base-class field (ObjectBase) is an object of its own.
+					foreach (Component c in SceneInstances(type))
+						if (c.GetType() == type) return c;
 				}
 				if (depth >= MaxWireDepth) return null;
 				GameObject go = spec != null && spec.Prefab ? new GameObject(name, true) : BlankChild(owner, name);

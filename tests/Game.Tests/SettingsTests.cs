@@ -1,0 +1,275 @@
+using System;
+using System.IO;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Settings, social and services (jobs.md 2.E, J38-J50), played by taps from the start.</summary>
+	public class SettingsTests : GameTest
+	{
+		readonly StringWriter m_out = new StringWriter();
+		readonly TextWriter m_console = Console.Out;
+
+		public SettingsTests() { Console.SetOut(m_out); }
+
+		public override void Dispose()
+		{
+			Console.SetOut(m_console);
+			base.Dispose();
+		}
+
+		/// <summary>What the game and the plug-in stand-ins printed since the mark.</summary>
+		string PrintedSince(int mark) { return m_out.ToString().Substring(mark); }
+
+		int Mark { get { return m_out.GetStringBuilder().Length; } }
+
+		static IngameUIManager UI { get { return IngameUIManager.Instance; } }
+
+		static GameManager.PlayType PlayType { get { return GameManager.Instance.currentPlayType; } }
+
+		static AudioManager Audio { get { return AudioManager.Instance; } }
+
+		/// <summary>The diggers' power and stamina levels together.</summary>
+		static float Levels()
+		{
+			float sum = 0f;
+			foreach (CharacterObject c in CharacterManager.Instance.characters) sum += c.info.power + c.info.stamina;
+			return sum;
+		}
+
+		/// <summary>A returning player on the title screen, not yet signed in to Play Games.</summary>
+		void StartReturningOnTitle()
+		{
+			GameManager.tutCount = 3;
+			GameManager.Instance.SaveData();
+			Restart();
+			Play("wait 3");
+		}
+
+		// ------------------------------------------------------------ one test per job
+
+		[Fact]
+		public void J38_SettingsOpenOverHomeAndCloseBackToHome()
+		{
+			StartReturning();
+			Play("tap UIButtonForSettings");
+			Assert.Equal(GameManager.PlayType.UI, PlayType);
+			Assert.True(UI.isSetting);
+			Assert.True(UI.blackScreen.activeSelf);
+			Assert.Contains("text textversionId: Version :1.0", Game.Run("show"));
+
+			Play("tap UIButtonForCloseSettings");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.False(UI.isSetting);
+			Assert.False(UI.blackScreen.activeSelf);
+		}
+
+		[Fact]
+		public void J39_MusicToggleMutesStopsAndIsKeptAfterRestart()
+		{
+			StartReturning();
+			Assert.True(Audio.ingameBgmObject.IsPlaying);
+			Play("tap UIButtonForSettings", "tap UIButtonForMusic");
+			Assert.Equal(1, PlayerPrefs.GetInt("Music"));
+			Assert.False(Audio.ingameBgmObject.IsPlaying);
+			Assert.Equal(0f, Audio.ingameBgmObject.volume);
+			Assert.True(SettingsManager.Instance.musicMask.activeSelf);
+
+			Restart();
+			Assert.Equal(0f, Audio.ingameBgmObject.volume);
+			Assert.True(SettingsManager.Instance.musicOffText.renderer.enabled);
+			Play("wait 3", "tap UIButtonForSettings", "tap UIButtonForMusic");
+			Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+			Assert.True(Audio.ingameBgmObject.IsPlaying);
+			Assert.Equal(0.7f, Audio.ingameBgmObject.volume);
+		}
+
+		[Fact]
+		public void J40_SoundToggleSilencesEffectsAndIsKeptAfterRestart()
+		{
+			StartReturning();
+			Play("tap UIButtonForSettings", "tap UIButtonForSound");
+			Assert.Equal(1, PlayerPrefs.GetInt("Sound"));
+			Assert.All(Audio.sfxObjectList, o => Assert.Equal(0f, o.volume));
+			Assert.True(SettingsManager.Instance.soundMask.activeSelf);
+
+			Restart();
+			Assert.All(Audio.sfxObjectList, o => Assert.Equal(0f, o.volume));
+			Play("wait 3", "tap UIButtonForSettings", "tap UIButtonForSound");
+			Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+			Assert.All(Audio.sfxObjectList, o => Assert.Equal(0.7f, o.volume));
+		}
+
+		[Fact]
+		public void J41_LanguageChosenInTheSetterIsSavedAndResizesTheStageName()
+		{
+			StartReturning(() =>
+			{
+				for (int i = 0; i < 7; i++) GameManager.unlockedStages[i] = true;
+				GameManager.stage = 8;
+			});
+			Assert.Equal(20, UI.stageText.fontSize);
+
+			Play("tap UIButtonForSettings", "tap UIButtonForLanguageSetter");
+			Assert.True(UI.isLanguageSetter);
+			Play("tap UIButtonForLanageChange3");
+			Assert.Equal(I18NLanguage.Russian, SettingsManager.LanguageType);
+			Assert.Equal((int)I18NLanguage.Russian, PlayerPrefs.GetInt("Language"));
+			Assert.Equal(17, UI.stageText.fontSize);
+			Play("tap UIButtonForLanageChange0");
+			Assert.Equal(15, UI.stageText.fontSize);
+
+			Play("back");
+			Assert.False(UI.isLanguageSetter);
+			Assert.True(UI.isSetting);
+			Play("tap UIButtonForCloseSettings");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+
+			Restart();
+			Assert.Equal(I18NLanguage.English, SettingsManager.LanguageType);
+		}
+
+		[Fact]
+		public void J42_NotificationsOffCancelsAndOnSchedulesTheSavingBoxNotice()
+		{
+			StartReturning(() => GameManager.stageFloors[0] = 2);
+			var scheduled = AndroidNotificationManager.Instance.Scheduled;
+			Play("tap UIButtonForSettings", "tap UIButtonForSetNotification");
+			Assert.False(GameManager.isLocalPush);
+			Assert.Empty(scheduled);
+
+			Play("tap UIButtonForSetNotification");
+			Assert.True(GameManager.isLocalPush);
+			AndroidNotificationBuilder notice = Assert.Single(scheduled);
+			Assert.Equal("notification_icon", notice.IconName);
+			Assert.True(notice.Delay > 0);
+
+			Play("tap UIButtonForSetNotification");
+			Assert.Empty(scheduled);
+			Restart();
+			Assert.False(GameManager.isLocalPush);
+		}
+
+		[Fact]
+		public void J43_CreditsOpenOverSettingsAndCloseByButtonOrBackKey()
+		{
+			StartReturning();
+			Play("tap UIButtonForSettings", "tap UIButtonForCredit");
+			Assert.True(UI.isCredit);
+			Assert.True(UI.blackScreen2.activeSelf);
+			Play("tap UIButtonForCloseCredit");
+			Assert.False(UI.isCredit);
+			Assert.False(UI.blackScreen2.activeSelf);
+
+			Play("tap UIButtonForCredit", "back");
+			Assert.False(UI.isCredit);
+			Assert.True(UI.isSetting);
+			Assert.Equal(GameManager.PlayType.UI, PlayType);
+		}
+
+		[Fact]
+		public void J44_CopyIdPutsThePlayerIdOnTheClipboard()
+		{
+			StartReturning();
+			int mark = Mark;
+			Play("tap UIButtonForSettings", "tap UIButtonForCopyID");
+			Assert.Equal(GameManager.ObjectId, Clipboard.GetString());
+			Assert.Equal(16, GameManager.ObjectId.Length);
+			Assert.Contains("[toast] UserID Copied", PrintedSince(mark));
+		}
+
+		[Fact]
+		public void J45_CloudSaveSignsInFirstThenSaves()
+		{
+			StartReturningOnTitle();
+			Play("tap UIButtonForSettings", "tap UIButtonForSave");
+			Assert.True(Social.localUser.authenticated);
+			Assert.DoesNotContain("[cloud] saved", m_out.ToString());
+
+			Play("tap UIButtonForSave");
+			Assert.Contains("[cloud] saved gamedata", m_out.ToString());
+			Assert.Contains("[toast] Saved to the cloud", m_out.ToString());
+		}
+
+		[Fact]
+		public void J46_CloudLoadBringsBackTheSavedProgress()
+		{
+			StartReturning(() => GameManager.gold = 500);
+			Play("tap UIButtonForSettings", "tap UIButtonForSave", "tap UIButtonForCloseSettings");
+			Play("tap UIButtonForQuickUpgrade");
+			Assert.Equal(495, GameManager.gold);
+			Assert.Equal(7f, Levels());
+
+			Play("tap UIButtonForSettings", "tap UIButtonForLoad");
+			Assert.Equal(500, GameManager.gold);
+			Assert.Contains("text coinText: 500", Game.Run("show"));
+			Assert.Equal(6f, Levels());
+			Assert.Contains("[toast] Loaded from the cloud", m_out.ToString());
+
+			Restart();
+			Assert.Equal(500, GameManager.gold);
+		}
+
+		[Fact]
+		public void J47_ADigEarnsAnAchievementThatTheButtonShows()
+		{
+			StartReturning(() => GameManager.breakBlock = 9);
+			Play("tap UIButtonForStartDig", "wait 15");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.True(GameManager.breakBlock >= 10);
+			var earned = Assert.Single(PlayGamesPlatform.Instance.Achievements);
+			Assert.Equal(1d, earned.Value);
+
+			int mark = Mark;
+			Play("tap UIButtonForAchievement");
+			Assert.Contains("[achievements] " + earned.Key + " 1", PrintedSince(mark));
+		}
+
+		[Fact]
+		public void J48_EighthPlayOpensTheReviewPromptAndRatingOpensTheStorePage()
+		{
+			StartReturning();
+			GameManager.playCount = 7;
+			Play("tap UIButtonForStartDig", "wait 15");
+			Assert.True(UI.blackScreen.activeSelf);
+
+			int mark = Mark;
+			Play("tap UIButtonForOpenReviewUI");
+			Assert.Equal(1, PlayerPrefs.GetInt("Review"));
+			Assert.Contains("[open] market://details?id=", PrintedSince(mark));
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.False(UI.blackScreen.activeSelf);
+		}
+
+		[Fact]
+		public void J49_PromotionPageButtonOpensTheStorePageAndGoesHome()
+		{
+			StartReturning();
+			// Nothing in the code or the scene's taps opens the page (OpenPromotion has no caller).
+			UI.OpenPromotion();
+			Assert.Equal(GameManager.PlayType.UI, PlayType);
+
+			int mark = Mark;
+			Play("tap UIBUttonForPromotionPage1");
+			Assert.Contains("[open] market://details?id=", PrintedSince(mark));
+			Assert.Contains("[analytics] event UI/gridHeroes", PrintedSince(mark));
+			Assert.False(UI.isPromotion);
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+		}
+
+		[Fact]
+		public void J50_BannerShowsAtHomeAndHidesWhileDigging()
+		{
+			StartReturning();
+			Assert.Equal(1, BannerView.Showing);
+			Play("tap UIButtonForStartDig");
+			Assert.Equal(0, BannerView.Showing);
+			Play("wait 15");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.Equal(1, BannerView.Showing);
+		}
+	}
+}
