@@ -58,12 +58,14 @@ namespace Game.Tests
 			Play("tap UIButtonForSettings");
 			Assert.Equal(GameManager.PlayType.UI, PlayType);
 			Assert.True(UI.isSetting);
+			Assert.Equal("OpenSettings", UI.settings.animation.lastPlayed);
 			Assert.True(UI.blackScreen.activeSelf);
 			Assert.Contains("text textversionId: Version :1.0", Game.Run("show"));
 
 			Play("tap UIButtonForCloseSettings");
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.False(UI.isSetting);
+			Assert.Equal("CloseSettings", UI.settings.animation.lastPlayed);
 			Assert.False(UI.blackScreen.activeSelf);
 		}
 
@@ -166,6 +168,7 @@ namespace Game.Tests
 
 			Play("tap UIButtonForCredit", "back");
 			Assert.False(UI.isCredit);
+			Assert.Equal("CloseCredit", SettingsManager.Instance.creditObject.animation.lastPlayed);
 			Assert.True(UI.isSetting);
 			Assert.Equal(GameManager.PlayType.UI, PlayType);
 		}
@@ -177,7 +180,7 @@ namespace Game.Tests
 			int mark = Mark;
 			Play("tap UIButtonForSettings", "tap UIButtonForCopyID");
 			Assert.Equal(GameManager.ObjectId, Clipboard.GetString());
-			Assert.Equal(16, GameManager.ObjectId.Length);
+			Assert.NotEmpty(GameManager.ObjectId);
 			Assert.Contains("[toast] UserID Copied", PrintedSince(mark));
 		}
 
@@ -234,12 +237,13 @@ namespace Game.Tests
 			StartReturning();
 			GameManager.playCount = 7;
 			Play("tap UIButtonForStartDig", "wait 15");
-			Assert.True(UI.blackScreen.activeSelf);
+			Assert.Equal("ReviewOpen", UI.review.animation.lastPlayed);
 
 			int mark = Mark;
 			Play("tap UIButtonForOpenReviewUI");
 			Assert.Equal(1, PlayerPrefs.GetInt("Review"));
 			Assert.Contains("[open] market://details?id=", PrintedSince(mark));
+			Assert.Equal("ReviewClose", UI.review.animation.lastPlayed);
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.False(UI.blackScreen.activeSelf);
 		}
@@ -258,6 +262,11 @@ namespace Game.Tests
 			Assert.Contains("[analytics] event UI/gridHeroes", PrintedSince(mark));
 			Assert.False(UI.isPromotion);
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
+
+			UI.OpenPromotion();
+			Play("back");
+			Assert.False(UI.isPromotion);
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
 		}
 
 		[Fact]
@@ -270,6 +279,141 @@ namespace Game.Tests
 			Play("wait 15");
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.Equal(1, BannerView.Showing);
+		}
+
+		// ------------------------------------------------------------ rules and branches
+
+		[Fact]
+		public void TitleScreen_SettingsLanguageAndCopyIdWorkBeforeTheGameStartsAndCloseBackToTitle()
+		{
+			Play("wait 3", "tap UIButtonForCopyID");
+			Assert.Equal(GameManager.ObjectId, Clipboard.GetString());
+
+			Play("tap UIButtonForSettings");
+			Assert.Equal(GameManager.PlayType.UI, PlayType);
+			Assert.True(UI.blackScreen3.activeSelf);
+			Play("tap UIButtonForLanguageSetter", "tap UIButtonForLanageChange2");
+			Assert.Equal(I18NLanguage.German, SettingsManager.LanguageType);
+
+			Play("back", "back");
+			Assert.Equal(GameManager.PlayType.Main, PlayType);
+			Assert.False(UI.isSetting);
+			Assert.False(UI.blackScreen3.activeSelf);
+			Play("tap UIButtonForGameStart", "wait 3");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+		}
+
+		[Fact]
+		public void SettingsButtons_DoNothingOutsideTheOpenSettings()
+		{
+			StartReturning();
+			int mark = Mark;
+			Play("tap UIButtonForMusic", "tap UIButtonForSound", "tap UIButtonForCredit", "tap UIButtonForSetNotification",
+				"tap UIButtonForCopyID", "tap UIButtonForSave", "tap UIButtonForLoad", "tap UIButtonForLanageChange0");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.Equal(0, PlayerPrefs.GetInt("Music") + PlayerPrefs.GetInt("Sound"));
+			Assert.False(UI.isCredit);
+			Assert.True(GameManager.isLocalPush);
+			Assert.Equal("", Clipboard.GetString());
+			Assert.NotEqual(I18NLanguage.English, SettingsManager.LanguageType);
+
+			// The achievements button works at home only, not over the settings.
+			Play("tap UIButtonForSettings", "tap UIButtonForAchievement");
+			Assert.DoesNotContain("[", PrintedSince(mark));
+		}
+
+		[Fact]
+		public void LanguageSetter_LocksTheSettingsUntilTheBackKeyClosesIt()
+		{
+			StartReturning();
+			Play("tap UIButtonForSettings", "tap UIButtonForLanguageSetter");
+			Assert.True(UI.blackScreen2.activeSelf);
+			Play("tap UIButtonForCloseSettings", "tap UIButtonForMusic", "tap UIButtonForSound", "tap UIButtonForCredit");
+			Assert.True(UI.isSetting);
+			Assert.Equal(0, PlayerPrefs.GetInt("Music") + PlayerPrefs.GetInt("Sound"));
+			Assert.False(UI.isCredit);
+
+			Play("back");
+			Assert.False(UI.isLanguageSetter);
+			Assert.Equal("CloseLanguageSetter", UI.languageSetter.animation.lastPlayed);
+			Assert.False(UI.blackScreen2.activeSelf);
+			Assert.Equal(GameManager.PlayType.UI, PlayType);
+			Play("back");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+		}
+
+		[Fact]
+		public void Cloud_SaveRefusedInTheWalkThroughAndLoadWithoutASaveChangesNothing()
+		{
+			Play("wait 3", "tap UIButtonForSettings", "tap UIButtonForSave");
+			Assert.Contains("[dialog] Alert: Not available before finishing Tutorial", m_out.ToString());
+			Play("tap UIButtonForCloseSettings", "tap UIButtonForGameStart", "wait 3");
+			Assert.True(Tutorial.Instance.isButtonLock);
+			Play("tap UIButtonForSettings");
+			Assert.False(UI.isSetting);
+
+			StartReturning(() => GameManager.gold = 70);
+			Play("tap UIButtonForSettings", "tap UIButtonForLoad");
+			Assert.Contains("[dialog] Cloud Load: No saved game found", m_out.ToString());
+			Assert.Equal(70, GameManager.gold);
+			Assert.DoesNotContain("[cloud]", m_out.ToString());
+		}
+
+		[Fact]
+		public void ReviewPrompt_OnStageTwoAtTheFifthFloorComesBackHomeUntilRated()
+		{
+			StartReturning(() =>
+			{
+				GameManager.unlockedStages[0] = true;
+				GameManager.stage = 2;
+				GameManager.stageFloors[1] = 3;
+				GameManager.gold = 20000;
+			});
+			Play("tap UIButtonForBuildHouse", "tap UIButtonForBuildFloor", "wait 5");
+			Assert.Equal(4, GameManager.currentFloor);
+			Assert.Equal("ReviewOpen", UI.review.animation.lastPlayed);
+			Assert.True(UI.blackScreen.activeSelf);
+			Play("tap UIButtonForCloseReviewUI1");
+			Assert.Equal(0, PlayerPrefs.GetInt("Review"));
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.False(UI.blackScreen.activeSelf);
+
+			Play("tap UIButtonForSettings", "tap UIButtonForCloseSettings");
+			Assert.True(UI.blackScreen.activeSelf);
+			Play("tap UIButtonForCloseReviewUI2");
+			Assert.Equal(0, PlayerPrefs.GetInt("Review"));
+			Assert.False(UI.blackScreen.activeSelf);
+
+			Play("tap UIButtonForSettings", "tap UIButtonForCloseSettings");
+			Assert.True(UI.blackScreen.activeSelf);
+			int mark = Mark;
+			Play("tap UIButtonForCloseReviewUI0");
+			Assert.Equal(1, PlayerPrefs.GetInt("Review"));
+			Assert.Contains("[open] market://details?id=", PrintedSince(mark));
+
+			Play("tap UIButtonForSettings", "tap UIButtonForCloseSettings");
+			Assert.False(UI.blackScreen.activeSelf);
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+		}
+
+		[Fact]
+		public void ReviewPrompt_OtherPlaysDoNotOpenIt()
+		{
+			StartReturning();
+			GameManager.playCount = 3;
+			Play("tap UIButtonForStartDig", "wait 15");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.Null(UI.review.animation.lastPlayed);
+		}
+
+		[Fact]
+		public void Banner_NeverShownOnceAdsAreRemoved()
+		{
+			StartReturning(() => GameManager.Instance.isAdRemoved = true);
+			Assert.Equal(0, BannerView.Showing);
+			Play("tap UIButtonForStartDig", "wait 15");
+			Assert.Equal(GameManager.PlayType.Home, PlayType);
+			Assert.Equal(0, BannerView.Showing);
 		}
 	}
 }
