@@ -31,13 +31,16 @@ public static class AndroidInAppPurchaseManager
 		remove { retrieveFinished -= value; }
 	}
 
-	static readonly HashSet<string> paid = new HashSet<string>();
+	// What this run knows as paid and owned; plain lists so that a new run (the Player's Start) begins
+	// with none.
+	static List<string> paid = new List<string>();
+	internal static List<string> owned = new List<string>();
 
 	/// <summary>For tests only: the account has paid for sku, so it is owned and Purchase(sku) succeeds.</summary>
 	public static void MarkPaidForTest(string sku)
 	{
 		paid.Add(sku);
-		Client.Inventory.owned.Add(sku);
+		owned.Add(sku);
 	}
 
 	internal static bool IsPaid(string sku) { return paid.Contains(sku); }
@@ -77,14 +80,14 @@ public class BillingClient
 			AndroidInAppPurchaseManager.RaisePurchased(new BillingResult(6, "Payment not completed", purchase));
 			return;
 		}
-		Inventory.owned.Add(sku);
+		AndroidInAppPurchaseManager.owned.Add(sku);
 		AndroidInAppPurchaseManager.RaisePurchased(new BillingResult(0, "Purchase successful", purchase));
 	}
 
 	public void Consume(string sku)
 	{
 		GooglePurchaseTemplate purchase = new GooglePurchaseTemplate(sku);
-		if (Inventory.owned.Remove(sku))
+		if (AndroidInAppPurchaseManager.owned.Remove(sku))
 			AndroidInAppPurchaseManager.RaiseConsumed(new BillingResult(0, "Consume successful", purchase));
 		else
 			AndroidInAppPurchaseManager.RaiseConsumed(new BillingResult(8, "Item not owned", purchase));
@@ -93,12 +96,10 @@ public class BillingClient
 
 public class BillingInventory
 {
-	internal readonly HashSet<string> owned = new HashSet<string>();
-
 	/// <summary>Always empty: the store sent no product details.</summary>
 	public List<GoogleProductTemplate> Products { get; } = new List<GoogleProductTemplate>();
 
-	public bool IsProductPurchased(string sku) { return owned.Contains(sku); }
+	public bool IsProductPurchased(string sku) { return AndroidInAppPurchaseManager.owned.Contains(sku); }
 
 	public GoogleProductTemplate GetProductDetails(string sku) { return null; }
 }
