@@ -56,8 +56,7 @@ public class UIButtonForCoinCollection : UIButton
                                 if (result == ShowResult.Finished)
                                 {
                                     // Doubled payout is prevSavingCoin, since savingCoin was
-                                    // already zeroed by the first collect; the gold added is twice
-                                    // what is left in savingCoin.
+                                    // already zeroed by the first collect.
                                     collectCoins(true);
                                     AnalyzeManager.retention(AnalyzeManager.CategoryType.Advertisement, AnalyzeManager.ActionType.WatchGameEndAd);
                                    
@@ -114,9 +113,8 @@ public class UIButtonForCoinCollection : UIButton
         if (isDouble == false)
             prevSavingCoin = GameManager.savingCoin;
         GameManager.collectTotalCount++;
-        // savingCoin is zero here on the double path, so this line adds nothing; the doubled value
-        // shown comes from prevSavingCoin.
-        GameManager.gold += GameManager.savingCoin * (isDouble ? 2 : 1);
+        // On the double path savingCoin is already zero: the first collect's amount is paid again.
+        GameManager.gold += isDouble ? prevSavingCoin : GameManager.savingCoin;
         GameManager.savingCoin = 0;
         UIStageBonus.registNotification();
         UIDisplaySavingCoin.Instance.fullMessageInBox.SetActive(false);

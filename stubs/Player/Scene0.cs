@@ -272,9 +272,6 @@ namespace Player
 			Blank("HouseManager.currentHouse", unset);
 			Blank("CharacterManager.pet", unset);
 			Blank("IngameUIManager.currentOption", unset);
-			// The gold and crystal counters are labels of their own, not the first ObjectBase in the scene.
-			Blank("IngameUIManager.coinText", new BlankSpec());
-			Blank("IngameUIManager.crystalText", new BlankSpec());
 		}
 
 		/// <summary>The prefabs the managers copy, with the components their copies hold.</summary>

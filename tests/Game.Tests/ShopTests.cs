@@ -226,12 +226,11 @@ namespace Game.Tests
 			StartWithFillingBox();
 			Play("wait 11", "tap BonusCoinStore", "tap UIButtonForCoinCollection");
 			Assert.Equal(110, GameManager.gold);
-			int left = GameManager.savingCoin;
 			string printed = Printed("tap UIButtonForCoinCollectionDouble");
 			Assert.Contains("[ad] bonusCoin", printed);
 			Assert.Contains("[analytics] event Advertisement/WatchGameEndAd", printed);
-			// As written, the video doubles what the box holds now, which was emptied by the collect.
-			Assert.Equal(110 + 2 * left, GameManager.gold);
+			// The video pays the collected 100 again: double in all.
+			Assert.Equal(210, GameManager.gold);
 			Assert.Equal(2, GameManager.collectTotalCount);
 			Assert.False(UI.isDoubleCoinUI);
 			Assert.Equal(GameManager.PlayType.Home, Manager.currentPlayType);
