@@ -232,6 +232,7 @@ public class GameManager : MonoBehaviour
 		ui.LoadingButton.SetActive(false);
 		ui.gameEndMask.Stop();
 		ui.gameEndMask.Play("alphaOff2.0");
+		ui.SetItem();
 		isGameStarted = true;
 		currentPlayType = PlayType.Home;
 	}

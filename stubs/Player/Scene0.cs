@@ -86,7 +86,7 @@ namespace Player
 			Add<UIUnlockedScreen>("UIUnlockedScreen");
 			Add<UIStageMenu>("UIStageMenu");
 			Add<UIDisplayDay>("UIDisplayDay");
-			Add<CollectionUI>("CollectionUI");
+			Book(Add<CollectionUI>("CollectionUI"));
 
 			// The in-game UI, on its own camera: every coin reads it in its Awake.
 			IngameUIManager ui = Add<IngameUIManager>("IngameUIManager");
@@ -122,6 +122,8 @@ namespace Player
 				CharacterObject c = Add<CharacterObject>("character" + i, characters.transform);
 				c.gameObject.AddComponent<CharacterAnimation>();
 				c.Id = i;
+				c.info = new CharacterInfo();
+				c.info.type = (CharacterInfo.EquipmentType)(i - 1);
 			}
 			GameObject feverLeft = Engine.SceneObject("UIFeverLeft");
 			GameObject feverRight = Engine.SceneObject("UIFeverRight");
@@ -236,6 +238,19 @@ namespace Player
 			}
 		}
 
+		/// <summary>The collection book: each item slot's sprite under its own slot button.</summary>
+		static void Book(CollectionUI book)
+		{
+			book.ItemSlot = new SpriteRenderer[GameManager.maxStages - 1];
+			for (int i = 0; i < book.ItemSlot.Length; i++)
+			{
+				UIButtonForCollectionInfo slot = Add<UIButtonForCollectionInfo>("UIButtonForCollectionInfo" + (i + 1), book.transform);
+				slot.itemId = i;
+				book.ItemSlot[i] = Engine.SceneObject("ItemSlot" + (i + 1)).AddComponent<SpriteRenderer>();
+				book.ItemSlot[i].transform.SetParent(slot.transform, false);
+			}
+		}
+
 		/// <summary>Array lengths the code relies on (jobs.md 5.1); other arrays get one per stage.</summary>
 		static void Arrays()
 		{
@@ -246,7 +261,6 @@ namespace Player
 			Length("ThemeManager.SideBlock", 22);
 			Length("Cloud.cloudSprites", 12);
 			Length("LanguageSetter.tipTexts", 3);
-			Length("CollectionUI.ItemSlot", GameManager.maxStages - 1);
 			Length("CollectionUI.ItemIcon", GameManager.maxStages - 1);
 			Length("CollectionUI.textItem", GameManager.maxStages - 1);
 			Length("CollectionUI.textavailable", GameManager.maxStages - 1);
@@ -256,6 +270,9 @@ namespace Player
 			BlankSpec pets = Holding((c, i) => ((PetObject)c).Id = i, typeof(PetAnimation), typeof(PetObject));
 			pets.Length = 3;
 			Blank("PetManager.pets", pets);
+			Blank("IngameUIManager.coinText", Holding(null, typeof(ObjectBase)));
+			Blank("IngameUIManager.crystalText", Holding(null, typeof(ObjectBase)));
+			Blank("IngameUIManager.princess", Holding(null, typeof(Princess), typeof(PrincessAnimation)));
 			Blank("IngameUIManager.itemTransform", Holding((c, i) => c.GetComponent<UIButtonForItemInfo>().itemId = i, typeof(UIButtonForItemInfo), typeof(CircleCollider2D)));
 
 			BlankSpec unset = new BlankSpec();
