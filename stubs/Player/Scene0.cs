@@ -279,8 +279,6 @@ namespace Player
 			BlankSpec pets = Holding((c, i) => ((PetObject)c).Id = i, typeof(PetAnimation), typeof(PetObject));
 			pets.Length = 3;
 			Blank("PetManager.pets", pets);
-			Blank("IngameUIManager.coinText", Holding(null, typeof(ObjectBase)));
-			Blank("IngameUIManager.crystalText", Holding(null, typeof(ObjectBase)));
 			Blank("IngameUIManager.princess", Holding(null, typeof(Princess), typeof(PrincessAnimation)));
 			Blank("IngameUIManager.itemTransform", Holding((c, i) => c.GetComponent<UIButtonForItemInfo>().itemId = i, typeof(UIButtonForItemInfo), typeof(CircleCollider2D)));
 

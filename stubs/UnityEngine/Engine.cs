@@ -267,10 +267,10 @@ namespace UnityEngine.StandIn
 			{
 				if (typeof(Component).IsAssignableFrom(type) && spec == null)
 				{
+					// Only a component of that very type: a base-class field (ObjectBase) is an object of its own.
 					if (type.Assembly != typeof(Engine).Assembly)
 						foreach (Component c in owner.m_components)
-							if (type.IsInstanceOfType(c)) return c;
-					// Only a component of that very type: a base-class field (ObjectBase) is an object of its own.
+							if (c.GetType() == type) return c;
 					foreach (Component c in SceneInstances(type))
 						if (c.GetType() == type) return c;
 				}
