@@ -23,9 +23,14 @@ public class UI2DTouchSensor : MonoBehaviour
 		bool isDown = Input.GetMouseButtonDown(0);
 		bool isTouching = isDown || Input.GetMouseButton(0);
 		Vector2 screenPos = Input.mousePosition;
+		bool isUp = Input.GetMouseButtonUp(0);
 		Vector3 worldPos = camera.ScreenToWorldPoint(Input.mousePosition);
-		RaycastHit2D hit = Physics2D.Raycast(worldPos, Vector2.zero);
-		GameObject target = hit ? hit.collider.gameObject : null;
+		GameObject target = null;
+		if (isTouching || isUp)
+		{
+			RaycastHit2D hit = Physics2D.Raycast(worldPos, Vector2.zero);
+			target = hit ? hit.collider.gameObject : null;
+		}
 
 		// Hover follows the finger only while it touches.
 		GameObject hover = isTouching ? target : null;
@@ -62,7 +67,7 @@ public class UI2DTouchSensor : MonoBehaviour
 			m_lastWorldPos = worldPos;
 		}
 
-		if (Input.GetMouseButtonUp(0) && m_pressed != null)
+		if (isUp && m_pressed != null)
 		{
 			foreach (UITouchEventHandler handler in Handlers(m_pressed))
 				handler.OnPress(false, screenPos);

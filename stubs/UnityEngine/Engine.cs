@@ -550,6 +550,31 @@ namespace UnityEngine.StandIn
 			if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, null);
 		}
 
+		static readonly Action s_noUpdate = delegate { };
+
+		static bool HasUpdate(MonoBehaviour mb)
+		{
+			if (mb.m_update == null)
+			{
+				MethodInfo m = Method(mb.GetType(), "Update", 0);
+				mb.m_update = m == null ? s_noUpdate : (Action)Delegate.CreateDelegate(typeof(Action), mb, m);
+			}
+			return mb.m_update != s_noUpdate;
+		}
+
+		/// <summary>Update, through a delegate made once per component: it runs every frame.</summary>
+		static void Update(MonoBehaviour mb)
+		{
+			try
+			{
+				mb.m_update();
+			}
+			catch (Exception e)
+			{
+				Report(e);
+			}
+		}
+
 		internal static object CallByName(MonoBehaviour mb, string name, object value)
 		{
 			MethodInfo m = value == null ? Method(mb.GetType(), name, 0) : Method(mb.GetType(), name, 1);
@@ -706,7 +731,7 @@ namespace UnityEngine.StandIn
 					Call(mb, "Start");
 				}
 			foreach (MonoBehaviour mb in all)
-				if (mb.m_started && Runs(mb)) Call(mb, "Update");
+				if (mb.m_started && HasUpdate(mb) && Runs(mb)) Update(mb);
 			foreach (Invocation i in s_invokes.ToArray())
 				if (i.due <= Time.time && s_invokes.Remove(i) && i.owner.Alive)
 					CallByName(i.owner, i.name, null);
