@@ -112,7 +112,7 @@ namespace Player
 			Add<MainObjectManager>("MainObjectManager");
 			Add<MainScreenBg>("MainScreenBg");
 			Add<StageMenuScroll>("StageMenuScroll").gameObject.AddComponent<BoxCollider2D>().gameObject.layer = LayerMask.NameToLayer("ScrollLayer");
-			Add<PetManager>("PetManager");
+			Add<PetManager>("PetManager").isMoveAround = true;
 
 			// 5. The three diggers and their manager.
 			CharacterManager characters = Add<CharacterManager>("CharacterManager");
@@ -122,6 +122,7 @@ namespace Player
 				CharacterObject c = Add<CharacterObject>("character" + i, characters.transform);
 				c.gameObject.AddComponent<CharacterAnimation>();
 				c.Id = i;
+				c.info = new CharacterInfo { type = (CharacterInfo.EquipmentType)(i - 1) };
 			}
 			GameObject feverLeft = Engine.SceneObject("UIFeverLeft");
 			GameObject feverRight = Engine.SceneObject("UIFeverRight");

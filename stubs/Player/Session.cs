@@ -69,6 +69,9 @@ namespace Player
 			Collider2D[] colliders = target.GetComponents<Collider2D>();
 			Vector3 point = target.transform.position;
 			if (colliders.Length > 0) point += (Vector3)Vector2.Scale(colliders[0].offset, target.transform.lossyScale);
+			// A coin or crystal is touched where its image lies: the child that its arc moves.
+			foreach (CoinObject coin in target.GetComponents<CoinObject>()) point = coin.coin.position;
+			foreach (CrystalObject crystal in target.GetComponents<CrystalObject>()) point = crystal.crystal.position;
 			UI2DTouchSensor sensor = Object.FindObjectOfType<UI2DTouchSensor>();
 			Vector3 screen = sensor.GetComponent<Camera>().WorldToScreenPoint(point);
 			Input.SetTouch(screen, true, true, false);
@@ -97,6 +100,10 @@ namespace Player
 			foreach (ObjectBase o in Object.FindObjectsOfType(typeof(ObjectBase)))
 				if ((o is CoinObject || o is CrystalObject) && o.currentState == ObjectBase.ObjectState.Active && !Parked(o)) pick.Add(o.name);
 			sb.Append("pick up: ").Append(string.Join(", ", pick)).Append('\n');
+			List<string> hurdles = new List<string>();
+			foreach (BlockObject b in Object.FindObjectsOfType(typeof(BlockObject)))
+				if (b.currentType == BlockManager.BlockType.Hurdle && !Parked(b)) hurdles.Add(b.name);
+			sb.Append("hurdle: ").Append(string.Join(", ", hurdles)).Append('\n');
 			foreach (TextMesh t in Object.FindObjectsOfType(typeof(TextMesh)))
 				if (!string.IsNullOrEmpty(t.text)) sb.Append("text ").Append(t.name).Append(": ").Append(t.text.Replace("\n", " / ")).Append('\n');
 			sb.AppendFormat(CultureInfo.InvariantCulture, "gold {0}, crystals {1}, stage {2}, floor {3}, day {4}, play {5}",
