@@ -101,6 +101,11 @@ namespace Game.Tests
 			Play("back");
 			Assert.False(ui.isSetting);
 			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
+
+			// While digging the back key does nothing.
+			Play("tap UIButtonForStartDig", "back");
+			Assert.False(ui.isQuit);
+			Assert.Equal(GameManager.PlayType.Dig, GameManager.Instance.currentPlayType);
 		}
 
 		[Fact]
