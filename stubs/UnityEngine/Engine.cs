@@ -54,7 +54,11 @@ namespace UnityEngine.StandIn
 
 		internal static void Register(GameObject go) { s_objects.Add(go); }
 
-		internal static GameObject[] Objects() { return s_objects.ToArray(); }
+		internal static GameObject[] Objects()
+		{
+			s_objects.RemoveAll(go => go.m_destroyed);
+			return s_objects.ToArray();
+		}
 
 		/// <summary>Ends the running game: every object goes, time and input start again.</summary>
 		public static void Reset()
@@ -413,7 +417,6 @@ namespace UnityEngine.StandIn
 			foreach (Component c in go.m_components.ToArray()) RemoveComponent(c, callbacks);
 			go.m_destroyed = true;
 			if (go.m_transform.m_parent != null) go.m_transform.m_parent.m_children.Remove(go.m_transform);
-			s_objects.Remove(go);
 		}
 
 		static void RemoveComponent(Component c, bool callbacks)
