@@ -84,6 +84,11 @@ public class Tutorial : MonoBehaviour
 			HidePanels();
 			HidePointers();
 		}
+		// Past the walk-through every step counts as done: a fever ends after its time.
+		if (GameManager.tutCount >= 1)
+		{
+			UnlockAll();
+		}
 	}
 
 	/// <summary>

@@ -6,11 +6,12 @@ using UnityEngine;
 public static class Util
 {
 	/// <summary>
-	/// The upper bound is exclusive, as in Random.Range(int, int): Rand(0, 2) gives 0 or 1.
+	/// The upper bound is inclusive: Rand(0, 2) gives 0, 1 or 2. The callers' branches need it
+	/// (Rand(0, 1) picks web or monster, Rand(0, 3) reaches the hurdle block type).
 	/// </summary>
 	public static int Rand(int min, int max)
 	{
-		return Random.Range(min, max);
+		return Random.Range(min, max + 1);
 	}
 
 	public static float RandFloat(float min, float max)

@@ -99,7 +99,8 @@ namespace Player
 			Add<BackBlockManager>("BackBlockManager");
 			Add<GroundBlockManager>("GroundBlockManager");
 			Add<SideBlockManager>("SideBlockManager");
-			Add<BlockManager>("BlockManager");
+			BlockManager blocks = Add<BlockManager>("BlockManager");
+			blocks.marginX = blocks.marginY = 1f; // the shaft's 7 blocks a row from x = 3 to -3, one apart, so each is touched alone
 			Add<BonusManager>("BonusManager");
 			Add<HurdleManager>("HurdleManager");
 			Add<EffectManager>("EffectManager");
@@ -127,6 +128,8 @@ namespace Player
 			GameObject feverRight = Engine.SceneObject("UIFeverRight");
 			characters.UIFeverLeft = feverLeft;
 			characters.UIFeverRight = feverRight;
+			// Each side holds its gauge (UIButtonForStartDig shows one); the right one, the default side, wakes last as Instance.
+			Add<UIButtonForFeverMode>("UIButtonForFeverModeLeft", feverLeft.transform);
 			Add<UIButtonForFeverMode>("UIButtonForFeverMode", feverRight.transform);
 
 			// 6. The buttons.
@@ -245,7 +248,11 @@ namespace Player
 			Length("BackgroundSprites.sprites", 44);
 			Length("ThemeManager.SideBlock", 22);
 			Length("Cloud.cloudSprites", 12);
-			Length("LanguageSetter.tipTexts", 3);
+			// The tip labels' fonts: a title and three small lines (LanguageSetter.SetFont reads them).
+			Blank("LanguageSetter.tipTitleText", Holding((c, i) => c.GetComponent<FontData>().currentFontType = new FontType(true, false, false), typeof(TextMesh), typeof(FontData)));
+			BlankSpec tips = Holding((c, i) => c.GetComponent<FontData>().currentFontType = new FontType(false, true, false), typeof(TextMesh), typeof(FontData));
+			tips.Length = 3;
+			Blank("LanguageSetter.tipTexts", tips);
 			Length("CollectionUI.ItemSlot", GameManager.maxStages - 1);
 			Length("CollectionUI.ItemIcon", GameManager.maxStages - 1);
 			Length("CollectionUI.textItem", GameManager.maxStages - 1);
@@ -257,6 +264,10 @@ namespace Player
 			pets.Length = 3;
 			Blank("PetManager.pets", pets);
 			Blank("IngameUIManager.itemTransform", Holding((c, i) => c.GetComponent<UIButtonForItemInfo>().itemId = i, typeof(UIButtonForItemInfo), typeof(CircleCollider2D)));
+
+			// The HUD labels and the line panel are objects of their own, not the first ObjectBase the scene holds (the camera rig).
+			foreach (string label in new[] { "coinText", "bonusCoinText", "crystalText", "lineText", "linePanel", "linePanelText" })
+				Blank("IngameUIManager." + label, new BlankSpec());
 
 			BlankSpec unset = new BlankSpec();
 			unset.Unset = true;

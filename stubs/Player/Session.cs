@@ -69,6 +69,9 @@ namespace Player
 			Collider2D[] colliders = target.GetComponents<Collider2D>();
 			Vector3 point = target.transform.position;
 			if (colliders.Length > 0) point += (Vector3)Vector2.Scale(colliders[0].offset, target.transform.lossyScale);
+			// Coins and crystals are picked up where their image flies: the child the game measures the touch against.
+			foreach (CoinObject coin in target.GetComponents<CoinObject>()) point = coin.coin.position;
+			foreach (CrystalObject crystal in target.GetComponents<CrystalObject>()) point = crystal.crystal.position;
 			UI2DTouchSensor sensor = Object.FindObjectOfType<UI2DTouchSensor>();
 			Vector3 screen = sensor.GetComponent<Camera>().WorldToScreenPoint(point);
 			Input.SetTouch(screen, true, true, false);
