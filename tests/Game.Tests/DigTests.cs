@@ -14,11 +14,12 @@ namespace Game.Tests
 		static BlockObject Front { get { return BlockManager.Instance.currentBlockList[0]; } }
 		static GameManager.PlayType PlayType { get { return GameManager.Instance.currentPlayType; } }
 
-		/// <summary>A returning player whose three diggers have these stats, on stage (the stage before it cleared), with items.</summary>
+		/// <summary>A returning player whose three quick diggers have these stats, on stage (the stage before it cleared), with items.</summary>
 		void StartWithTeam(float stamina, float power, int stage = 1, params int[] items)
 		{
 			StartReturning(() =>
 			{
+				Team.moveSpeed = 100;
 				GameManager.stage = stage;
 				if (stage > 1) GameManager.unlockedStages[stage - 2] = true;
 				foreach (int item in items) GameManager.unlockedStages[item] = true;
@@ -26,6 +27,7 @@ namespace Game.Tests
 				{
 					c.info.stamina = stamina;
 					c.info.power = power;
+					c.info.speed = 50;
 				}
 			});
 		}
@@ -42,13 +44,13 @@ namespace Game.Tests
 		{
 			WaitUntil(() => PlayType == GameManager.PlayType.Home || PlayType == GameManager.PlayType.UI, 60);
 			if (IngameUIManager.Instance.isTip) Play("tap UIButtonCloseTipButton");
-			WaitUntil(() => PlayType == GameManager.PlayType.Home || (PlayType == GameManager.PlayType.UI && !IngameUIManager.Instance.isTip), 10);
+			WaitUntil(() => !IngameUIManager.Instance.isDeathTip && (PlayType == GameManager.PlayType.Home || PlayType == GameManager.PlayType.UI), 10);
 		}
 
 		/// <summary>The dig day started, then ended by the give-up button.</summary>
 		void DigAndGiveUp()
 		{
-			Play("tap UIButtonForStartDig", "wait 3", "tap UIButtonForPause", "tap UIButtonForScreenGiveup");
+			Play("tap UIButtonForStartDig", "tap UIButtonForPause", "tap UIButtonForScreenGiveup");
 			EndOfDay();
 		}
 
@@ -135,7 +137,6 @@ namespace Game.Tests
 		public void J8_AMonsterHoldsTheTeamUntilTappedFiveTimes()
 		{
 			StartWithTeam(100, 100, 9);
-			Team.moveSpeed = 100;
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => Front.currentType == BlockManager.BlockType.Hurdle && Front.currentHurdleType == BlockManager.HurdleType.Weak, 60);
 			BlockObject monster = Front;
@@ -163,20 +164,22 @@ namespace Game.Tests
 		public void J9_J7_ATreasureBoxOpensOnTheFourthTapIntoCoinsAndCrystals()
 		{
 			StartWithTeam(1000, 1000, 11, 4, 8); // the eye of Ra: more boxes; the Merlion: monsters dug through
-			Team.moveSpeed = 100;
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => ActiveBox(b => b.crystal > 0) != null, 120);
 			BonusObject box = ActiveBox(b => b.crystal > 0);
-			Play("tap UIButtonForPause", "tap UIButtonForPause"); // a moment's stop to count: pause and resume
-			int coins = CoinManager.Instance.coinObjects.Count(c => c.currentState == ObjectBase.ObjectState.Active);
+			Func<int> boxCoins = () => CoinManager.Instance.coinObjects.Count(c => c.currentState == ObjectBase.ObjectState.Active && c.faceValue == 161051); // 11^5
 
-			for (int i = 0; i < 3; i++) Play("tap " + box.name);
+			for (int i = 1; i <= 3; i++)
+			{
+				Play("tap " + box.name);
+				Assert.Equal(i, boxCoins());
+			}
 			Assert.Equal(ObjectBase.ObjectState.Active, box.currentState);
 			Assert.DoesNotContain("Crystal", PickUp);
 			Play("tap " + box.name);
+			Assert.Equal(4, boxCoins());
 			Assert.Equal(ObjectBase.ObjectState.Inactive, box.currentState);
 			Assert.Equal(1, Team.breakBoxCount);
-			Assert.True(CoinManager.Instance.coinObjects.Count(c => c.currentState == ObjectBase.ObjectState.Active) >= coins + 4 * 5); // 161051: 5 coins a tap
 			string[] crystals = PickUp.Substring("pick up: ".Length).Split(", ").Where(n => n.StartsWith("Crystal")).ToArray();
 			Assert.Equal(box.crystal, crystals.Length);
 
@@ -347,7 +350,6 @@ namespace Game.Tests
 		public void AHurdleTakesFiveTapsOrThreeWithTheSword(bool sword, int taps)
 		{
 			if (sword) StartWithTeam(100, 100, 9, 5); else StartWithTeam(100, 100, 9);
-			Team.moveSpeed = 100;
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => Front.currentType == BlockManager.BlockType.Hurdle && Front.currentHurdleType == BlockManager.HurdleType.Weak, 60);
 			BlockObject hurdle = Front;
@@ -362,7 +364,6 @@ namespace Game.Tests
 		{
 			StartWithTeam(100, 100, 10); // stage 10 is open once the Merlion is found
 			Assert.True(GameManager.unlockedStages[8]);
-			Team.moveSpeed = 100;
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => Front.currentType == BlockManager.BlockType.Hurdle && Front.currentHurdleType == BlockManager.HurdleType.Slow, 60);
 			BlockObject web = Front;
@@ -376,6 +377,24 @@ namespace Game.Tests
 			BlockObject monster = Front;
 			WaitUntil(() => Front != monster, 5);
 			Assert.Equal(0, GameManager.breakMonster); // dug, not tapped away
+		}
+
+		[Fact]
+		public void OneDayInElevenEndsOnAStaminaTipThatClosesIntoTheSummary()
+		{
+			StartWithTeam(2, 3);
+			for (int days = 0; days < 40 && !IngameUIManager.Instance.isTip; days++)
+			{
+				Play("tap UIButtonForStartDig", "tap UIButtonForPause", "tap UIButtonForScreenGiveup");
+				WaitUntil(() => PlayType == GameManager.PlayType.Home || PlayType == GameManager.PlayType.UI, 60);
+				if (!IngameUIManager.Instance.isTip && PlayType == GameManager.PlayType.UI) Play("tap UIButtonForAdClose");
+			}
+			Assert.True(IngameUIManager.Instance.isTip);
+			Assert.Contains("tipTitleText: Out of stamina?", Game.Run("show"));
+			int day = GameManager.day;
+			Play("tap UIButtonCloseTipButton");
+			Assert.False(IngameUIManager.Instance.isTip);
+			WaitUntil(() => GameManager.day == day + 1 && PlayType != GameManager.PlayType.Block, 10); // the summary goes on
 		}
 	}
 }
