@@ -60,6 +60,12 @@ namespace Game.Tests
 			return Game.Run("show").Split('\n').First(l => l.StartsWith(line));
 		}
 
+		/// <summary>The names show lists on that line.</summary>
+		string[] Listed(string line)
+		{
+			return Show(line).Substring(line.Length).Split(new[] { ", ", " " }, StringSplitOptions.RemoveEmptyEntries);
+		}
+
 		string PickUp { get { return Show("pick up:"); } }
 
 		static BonusObject ActiveBox(Func<BonusObject, bool> which)
@@ -83,7 +89,7 @@ namespace Game.Tests
 			Assert.Contains(GoogleAnalyticsV4.Events, e => e.Action == "startGame");
 			Assert.True(Team.UIFeverRight.activeSelf);
 			Assert.False(Team.UIFeverLeft.activeSelf);
-			Assert.Contains("UIButtonForFeverMode", Show("touch:"));
+			Assert.Contains("UIButtonForFeverMode", Listed("touch:"));
 
 			Restart();
 			Assert.Equal(1, GameManager.digCount); // saved as the day began
@@ -114,7 +120,7 @@ namespace Game.Tests
 			WaitUntil(() => CoinManager.Instance.coinObjects.Any(c => c.currentState == ObjectBase.ObjectState.Active && !c.isMove), 20);
 			CoinObject coin = CoinManager.Instance.coinObjects.First(c => c.currentState == ObjectBase.ObjectState.Active && !c.isMove);
 			int value = coin.faceValue;
-			Assert.Contains(coin.name, PickUp);
+			Assert.Contains(coin.name, Listed("pick up:"));
 
 			Play("tap " + coin.name);
 			Assert.True(coin.isGet); // it flies to the counter
@@ -127,7 +133,7 @@ namespace Game.Tests
 			EndOfDay();
 			Assert.Matches("coin[0-9]+", PickUp); // left where they fell
 			Play("wait 11"); // for 10 s, then they fade
-			Assert.Equal("pick up: ", PickUp);
+			Assert.Empty(Listed("pick up:"));
 			Assert.Equal(gold, GameManager.gold);
 			Restart();
 			Assert.Equal(gold, GameManager.gold);
@@ -147,7 +153,7 @@ namespace Game.Tests
 			Assert.Same(monster, Front); // digging does not break it
 			Assert.Equal(broken, GameManager.breakBlock);
 			Assert.True(FrontDigger.info.currentStamina < stamina); // each fruitless hit still costs stamina
-			Assert.Contains(monster.name, Show("touch:"));
+			Assert.Contains(monster.name, Listed("touch:"));
 
 			for (int i = 0; i < 4; i++) Play("tap " + monster.name);
 			Assert.Equal(BlockManager.BlockType.Hurdle, monster.currentType);
@@ -180,7 +186,7 @@ namespace Game.Tests
 			Assert.Equal(4, boxCoins());
 			Assert.Equal(ObjectBase.ObjectState.Inactive, box.currentState);
 			Assert.Equal(1, Team.breakBoxCount);
-			string[] crystals = PickUp.Substring("pick up: ".Length).Split(", ").Where(n => n.StartsWith("Crystal")).ToArray();
+			string[] crystals = Listed("pick up:").Where(n => n.StartsWith("Crystal")).ToArray();
 			Assert.Equal(box.crystal, crystals.Length);
 
 			Play("wait 1"); // they land
@@ -221,9 +227,8 @@ namespace Game.Tests
 
 			Assert.True(Team.UIFeverLeft.activeSelf);
 			Assert.False(Team.UIFeverRight.activeSelf);
-			string touch = Show("touch:");
-			Assert.Contains("UIButtonForFeverModeLeft", touch);
-			Assert.DoesNotContain("UIButtonForFeverMode,", touch);
+			Assert.Contains("UIButtonForFeverModeLeft", Listed("touch:"));
+			Assert.DoesNotContain("UIButtonForFeverMode", Listed("touch:"));
 			Play("wait 3");
 			for (int i = 0; i < 21; i++) Play("tap UIButtonForFeverModeLeft");
 			Assert.Equal(1, GameManager.feverCount);
