@@ -98,7 +98,7 @@ namespace Game.Tests
 		[Fact]
 		public void J6_TheTeamDigsByItselfDroppingCoinsAndLayingRows()
 		{
-			StartWithTeam(30, 30);
+			StartWithTeam(30, 30, 1, 8); // with the Merlion no monster holds the team up
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => Team.breakLineCount >= 4, 90);
 
@@ -115,7 +115,7 @@ namespace Game.Tests
 		[Fact]
 		public void J7_TouchingACoinBanksItsValueAndUntouchedCoinsFade()
 		{
-			StartWithTeam(30, 30);
+			StartWithTeam(30, 30, 1, 8);
 			Play("tap UIButtonForStartDig");
 			WaitUntil(() => CoinManager.Instance.coinObjects.Any(c => c.currentState == ObjectBase.ObjectState.Active && !c.isMove), 20);
 			CoinObject coin = CoinManager.Instance.coinObjects.First(c => c.currentState == ObjectBase.ObjectState.Active && !c.isMove);
