@@ -128,9 +128,9 @@ namespace Player
 			GameObject feverRight = Engine.SceneObject("UIFeverRight");
 			characters.UIFeverLeft = feverLeft;
 			characters.UIFeverRight = feverRight;
-			// Each side holds its gauge (UIButtonForStartDig shows one); the right one, the default side, wakes last as Instance.
+			// Each side holds its gauge (UIButtonForStartDig shows one); the right one, the default side, is the UI's and wakes last as Instance.
 			Add<UIButtonForFeverMode>("UIButtonForFeverModeLeft", feverLeft.transform);
-			Add<UIButtonForFeverMode>("UIButtonForFeverMode", feverRight.transform);
+			ui.feverButton = Add<UIButtonForFeverMode>("UIButtonForFeverMode", feverRight.transform);
 
 			// 6. The buttons.
 			Add<UIButtonForGameStart>("UIButtonForGameStart");
