@@ -1824,8 +1824,7 @@ public class CharacterManager : ObjectBase
 
     public void PlayMoveAround(int choice)
     {
-        // With an exclusive upper bound, only 0 and 1 come up, so each direction is picked about
-        // half the time.
+        // 0 to 2 come up: left, right, or (2) no move, each about a third of the time.
         int dir = Util.Rand(0, 2);
         switch (dir)
         {
@@ -1854,8 +1853,7 @@ public class CharacterManager : ObjectBase
                 characters[2].MoveLeft(3);
                 break;
             case 3:
-                // Draws 0 to 2 with an exclusive upper bound, so one of the three pairs always
-                // moves.
+                // Draws 0 to 3: one of the three pairs moves, or (3) none.
                 int randDoubleMove = Util.Rand(0, 3);
                 switch (randDoubleMove)
                 {
@@ -1969,8 +1967,7 @@ public class CharacterManager : ObjectBase
 
     public void SaySomething()
     {
-        // Util.Rand(0, 2) picks from the first slots only. With an exclusive upper bound, slot 2
-        // never speaks.
+        // Util.Rand(0, 2) picks any of the three diggers.
         int randChar = Util.Rand(0, 2);
         characters[randChar].Speak(getRandomScript(), randChar);
     }

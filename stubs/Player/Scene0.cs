@@ -99,7 +99,8 @@ namespace Player
 			Add<BackBlockManager>("BackBlockManager");
 			Add<GroundBlockManager>("GroundBlockManager");
 			Add<SideBlockManager>("SideBlockManager");
-			Add<BlockManager>("BlockManager");
+			BlockManager blocks = Add<BlockManager>("BlockManager");
+			blocks.marginX = blocks.marginY = 1f; // the shaft's 7 blocks a row from x = 3 to -3, one apart, so each is touched alone
 			Add<BonusManager>("BonusManager");
 			Add<HurdleManager>("HurdleManager");
 			Add<EffectManager>("EffectManager");
@@ -128,7 +129,9 @@ namespace Player
 			GameObject feverRight = Engine.SceneObject("UIFeverRight");
 			characters.UIFeverLeft = feverLeft;
 			characters.UIFeverRight = feverRight;
-			Add<UIButtonForFeverMode>("UIButtonForFeverMode", feverRight.transform);
+			// Each side holds its gauge (UIButtonForStartDig shows one); the right one, the default side, is the UI's and wakes last as Instance.
+			Add<UIButtonForFeverMode>("UIButtonForFeverModeLeft", feverLeft.transform);
+			ui.feverButton = Add<UIButtonForFeverMode>("UIButtonForFeverMode", feverRight.transform);
 
 			// 6. The buttons.
 			Add<UIButtonForGameStart>("UIButtonForGameStart");
@@ -268,7 +271,11 @@ namespace Player
 			Length("BackgroundSprites.sprites", 44);
 			Length("ThemeManager.SideBlock", 22);
 			Length("Cloud.cloudSprites", 12);
-			Length("LanguageSetter.tipTexts", 3);
+			// The tip labels' fonts: a title and three small lines (LanguageSetter.SetFont reads them).
+			Blank("LanguageSetter.tipTitleText", Holding((c, i) => c.GetComponent<FontData>().currentFontType = new FontType(true, false, false), typeof(TextMesh), typeof(FontData)));
+			BlankSpec tips = Holding((c, i) => c.GetComponent<FontData>().currentFontType = new FontType(false, true, false), typeof(TextMesh), typeof(FontData));
+			tips.Length = 3;
+			Blank("LanguageSetter.tipTexts", tips);
 			Length("CollectionUI.ItemIcon", GameManager.maxStages - 1);
 			Length("CollectionUI.textItem", GameManager.maxStages - 1);
 			Length("CollectionUI.textavailable", GameManager.maxStages - 1);

@@ -44,6 +44,22 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
 		}
 
+		/// <summary>Lets the game go on until done holds, at most for seconds.</summary>
+		protected void WaitUntil(Func<bool> done, float seconds)
+		{
+			for (float t = 0; t < seconds && !done(); t += 0.25f) Play("wait 0.25");
+			Assert.True(done(), "still waiting after " + seconds + " s");
+		}
+
+		/// <summary>Waits out the end of the day; a stamina tip shown on the way (one day in eleven) is closed.</summary>
+		protected void EndOfDay()
+		{
+			Func<bool> over = () => GameManager.Instance.currentPlayType == GameManager.PlayType.Home || GameManager.Instance.currentPlayType == GameManager.PlayType.UI;
+			WaitUntil(over, 60);
+			if (IngameUIManager.Instance.isTip) Play("tap UIButtonCloseTipButton");
+			WaitUntil(() => !IngameUIManager.Instance.isDeathTip && over(), 10);
+		}
+
 		public virtual void Dispose()
 		{
 			Assert.Empty(Engine.Exceptions);

@@ -220,7 +220,8 @@ namespace Game.Tests
 		public void J47_ADigEarnsAnAchievementThatTheButtonShows()
 		{
 			StartReturning(() => GameManager.breakBlock = 9);
-			Play("tap UIButtonForStartDig", "wait 15");
+			Play("tap UIButtonForStartDig");
+			EndOfDay();
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.True(GameManager.breakBlock >= 10);
 			var earned = Assert.Single(PlayGamesPlatform.Instance.Achievements);
@@ -236,7 +237,8 @@ namespace Game.Tests
 		{
 			StartReturning();
 			GameManager.playCount = 7;
-			Play("tap UIButtonForStartDig", "wait 15");
+			Play("tap UIButtonForStartDig");
+			EndOfDay();
 			Assert.Equal("ReviewOpen", UI.review.animation.lastPlayed);
 
 			int mark = Mark;
@@ -276,7 +278,7 @@ namespace Game.Tests
 			Assert.Equal(1, BannerView.Showing);
 			Play("tap UIButtonForStartDig");
 			Assert.Equal(0, BannerView.Showing);
-			Play("wait 15");
+			EndOfDay();
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.Equal(1, BannerView.Showing);
 		}
@@ -401,7 +403,8 @@ namespace Game.Tests
 		{
 			StartReturning();
 			GameManager.playCount = 3;
-			Play("tap UIButtonForStartDig", "wait 15");
+			Play("tap UIButtonForStartDig");
+			EndOfDay();
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.Null(UI.review.animation.lastPlayed);
 		}
@@ -411,7 +414,8 @@ namespace Game.Tests
 		{
 			StartReturning(() => GameManager.Instance.isAdRemoved = true);
 			Assert.Equal(0, BannerView.Showing);
-			Play("tap UIButtonForStartDig", "wait 15");
+			Play("tap UIButtonForStartDig");
+			EndOfDay();
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.Equal(0, BannerView.Showing);
 		}
