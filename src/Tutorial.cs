@@ -353,10 +353,7 @@ public class Tutorial : MonoBehaviour
 
 		isHurdleLock = false;
 		Show(hurdlePointer, false);
-		if (hurdlePointer != null)
-		{
-			hurdlePointer.transform.position = hurdle.transform.position;
-		}
+		hurdlePointer.transform.position = hurdle.transform.position;
 		m_step = Step.HurdleTap;
 	}
 
@@ -495,10 +492,7 @@ public class Tutorial : MonoBehaviour
 		if (upgradePointerCount >= 6)
 		{
 			isFirstAllUpgraded = true;
-			if (closeUpgradeButton != null)
-			{
-				closeUpgradeButton.gameObject.SetActive(true);
-			}
+			closeUpgradeButton.gameObject.SetActive(true);
 			Show(closeUpgradePointer, false);
 		}
 	}
@@ -591,7 +585,7 @@ public class Tutorial : MonoBehaviour
 
 	public void CloseBonusInfo()
 	{
-		if (m_step != Step.Bonus || bonusInfo == null || !bonusInfo.activeSelf)
+		if (m_step != Step.Bonus || !bonusInfo.activeSelf)
 		{
 			return;
 		}
@@ -673,12 +667,8 @@ public class Tutorial : MonoBehaviour
 
 	private void Show(GameObject target, bool isPanel)
 	{
-		if (target == null)
-		{
-			return;
-		}
 		target.SetActive(true);
-		if (isPanel && target.animation != null)
+		if (isPanel)
 		{
 			target.animation.Play("OpenHurdleInfo");
 		}
@@ -686,10 +676,7 @@ public class Tutorial : MonoBehaviour
 
 	private void Hide(GameObject target)
 	{
-		if (target != null)
-		{
-			target.SetActive(false);
-		}
+		target.SetActive(false);
 	}
 
 	private void HidePointers()

@@ -21,6 +21,13 @@ namespace Player
 			return c;
 		}
 
+		static void Sends(string name, Component receiver, string method)
+		{
+			UIButton button = Add<UIButton>(name);
+			button.eventReceiver = receiver.gameObject;
+			button.eventMethodName = method;
+		}
+
 		static void Blank(string field, BlankSpec spec) { Engine.Blanks[field] = spec; }
 
 		static void Length(string field, int length)
@@ -203,10 +210,10 @@ namespace Player
 			Add<UIButtonForMusic>("UIButtonForMusic");
 			Add<UIButtonForSound>("UIButtonForSound");
 			for (int i = 0; i < 9; i++) Add<UIButtonForLanageChange>("UIButtonForLanageChange" + i).id = i;
-			// The settings' language button: a plain UIButton sending OpenLanguageSetter (no class calls it).
-			UIButton languageButton = Add<UIButton>("UIButtonForLanguageSetter");
-			languageButton.eventReceiver = ui.gameObject;
-			languageButton.eventMethodName = "OpenLanguageSetter";
+			// Panels that no class opens: plain UIButtons sending the UI's open method on click.
+			Sends("UIButtonForLanguageSetter", ui, "OpenLanguageSetter");
+			Sends("UIButtonForPurchaseWindow", ui, "OpenPurchaseWindow");
+			Sends("UIButtonForPromotion", ui, "OpenPromotion");
 			Add<UIButtonForSetNotification>("UIButtonForSetNotification");
 			Add<UIButtonForCredit>("UIButtonForCredit");
 			Add<UIButtonForCloseCredit>("UIButtonForCloseCredit");

@@ -254,8 +254,7 @@ namespace Game.Tests
 		public void J49_PromotionPageButtonOpensTheStorePageAndGoesHome()
 		{
 			StartReturning();
-			// Nothing in the code or the scene's taps opens the page (OpenPromotion has no caller).
-			UI.OpenPromotion();
+			Play("tap UIButtonForPromotion");
 			Assert.Equal(GameManager.PlayType.UI, PlayType);
 
 			int mark = Mark;
@@ -265,8 +264,7 @@ namespace Game.Tests
 			Assert.False(UI.isPromotion);
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 
-			UI.OpenPromotion();
-			Play("back");
+			Play("tap UIButtonForPromotion", "back");
 			Assert.False(UI.isPromotion);
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 		}

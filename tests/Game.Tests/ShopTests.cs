@@ -77,7 +77,7 @@ namespace Game.Tests
 		public void J30_CrystalPackPurchaseFailsUnpaidAndGrantsCrystalsOnceThePlayerHasPaid()
 		{
 			StartReturning(() => GameManager.crystal = 7);
-			string printed = Printed("tap UIButtonForOpenShop", "tap UIButtonForPurchase1");
+			string printed = Printed("tap UIButtonForOpenShop", "tap UIButtonForPurchaseWindow", "tap UIButtonForPurchase1");
 			Assert.Contains("[dialog] Product Purchase Failed: 6 Payment not completed", printed);
 			Assert.Equal(7, GameManager.crystal);
 			Assert.False(Manager.isAdRemoved);
