@@ -32,15 +32,12 @@ namespace UnityEngine
 		public T[] GetComponents<T>() where T : Component { return m_gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInChildren<T>() where T : Component { return m_gameObject.GetComponentInChildren<T>(); }
 
 		public Animation animation { get { return m_gameObject.animation; } }
 		public Renderer renderer { get { return m_gameObject.renderer; } }
 		public Camera camera { get { return m_gameObject.camera; } }
 		public ParticleSystem particleSystem { get { return m_gameObject.particleSystem; } }
 		public Rigidbody2D rigidbody2D { get { return m_gameObject.rigidbody2D; } }
-		public Collider2D collider2D { get { return m_gameObject.collider2D; } }
-		public AudioSource audio { get { return m_gameObject.audio; } }
 
 		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
@@ -64,8 +61,6 @@ namespace UnityEngine
 			set { Engine.SetEnabled(this, value); }
 		}
 
-		public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
-
 		internal override void CopyTo(Component copy) { ((Behaviour)copy).m_enabled = m_enabled; }
 
 		internal virtual void OnEnabledChanged(bool on) { }
@@ -75,7 +70,6 @@ namespace UnityEngine
 	{
 		internal bool m_started;
 		internal Action m_update;
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
@@ -100,11 +94,6 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
 
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -124,7 +113,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }

@@ -21,8 +21,6 @@ namespace UnityEngine
 
 		internal virtual bool Alive { get { return !m_destroyed; } }
 
-		public int GetInstanceID() { return m_id; }
-
 		/// <summary>Instantiate of an asset: a copy of its fields.</summary>
 		internal virtual Object Copy() { return (Object)MemberwiseClone(); }
 
@@ -54,8 +52,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
@@ -68,8 +64,6 @@ namespace UnityEngine
 		{
 			return Engine.Instantiate(original, position, rotation);
 		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
 
 		public static Object FindObjectOfType(Type type)
 		{

@@ -7,7 +7,6 @@ namespace UnityEngine
 {
 	public abstract class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset;
 
 		internal abstract bool Contains(Vector2 point);
@@ -17,7 +16,6 @@ namespace UnityEngine
 		internal override void CopyTo(Component copy)
 		{
 			base.CopyTo(copy);
-			((Collider2D)copy).isTrigger = isTrigger;
 			((Collider2D)copy).offset = offset;
 		}
 	}
@@ -64,9 +62,6 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
-		public bool isKinematic;
-		public float gravityScale = 1f;
 	}
 
 	public struct RaycastHit2D
@@ -92,8 +87,6 @@ namespace UnityEngine
 			s_names.Add(layerName);
 			return s_names.Count - 1;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Count ? s_names[layer] : ""; }
 
 		public static implicit operator int(LayerMask mask) { return mask.value; }
 	}

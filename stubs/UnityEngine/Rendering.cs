@@ -10,8 +10,6 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	public class Texture2D : Texture { }
-
 	public class Font : Object
 	{
 		public Material material = new Material();
@@ -19,14 +17,12 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get { return 0f; } }
 	}
 
 	public class TextAsset : Object
 	{
 		internal string m_text = "";
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_text); } }
 	}
 
 	public class Material : Object
@@ -35,19 +31,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
 		public void SetColor(string propertyName, Color color) { m_colors[propertyName] = color; }
-
-		public Color GetColor(string propertyName)
-		{
-			Color c;
-			return m_colors.TryGetValue(propertyName, out c) ? c : Color.white;
-		}
 	}
 
 	public class Renderer : Component
@@ -61,12 +45,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return m_material ?? (m_material = new Material()); }
-			set { m_material = value; }
-		}
-
-		public Material sharedMaterial
-		{
-			get { return material; }
 			set { m_material = value; }
 		}
 
@@ -106,7 +84,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public int fontSize;
 		public Font font;
-		public float characterSize = 1f;
 
 		internal override void CopyTo(Component copy)
 		{
@@ -115,7 +92,6 @@ namespace UnityEngine
 			t.color = color;
 			t.fontSize = fontSize;
 			t.font = font;
-			t.characterSize = characterSize;
 		}
 	}
 
@@ -133,10 +109,6 @@ namespace UnityEngine
 	{
 		public string name;
 		public float speed = 1f;
-		public float time;
-		public float normalizedTime;
-		public bool enabled;
-		public float length { get { return 0f; } }
 	}
 
 	/// <summary>Legacy animation: Play records the clip as playing during the frame it is played in.</summary>
@@ -145,7 +117,6 @@ namespace UnityEngine
 		readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
 		string m_playing;
 		int m_playFrame = -1;
-		public bool playAutomatically = true;
 
 		public AnimationState this[string name]
 		{
@@ -167,8 +138,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return m_playing != null && m_playFrame == Engine.s_frame; } }
 
-		public bool IsPlaying(string name) { return isPlaying && m_playing == name; }
-
 		public bool Play() { return Play(m_playing ?? "default"); }
 
 		public bool Play(string animation)
@@ -178,8 +147,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-
 		public void Stop() { m_playFrame = -1; }
 
 		public void Stop(string name)
@@ -187,14 +154,12 @@ namespace UnityEngine
 			if (m_playing == name) m_playFrame = -1;
 		}
 
-		public void Rewind() { }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public float pitch = 1f;
 		public float volume = 1f;
@@ -204,7 +169,6 @@ namespace UnityEngine
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	/// <summary>An orthographic camera: screen points map to world points around its position.</summary>
@@ -212,20 +176,6 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5f;
-
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (Camera c in Object.FindObjectsOfType(typeof(Camera)))
-				{
-					if (c.tag == "MainCamera") return c;
-					if (first == null) first = c;
-				}
-				return first;
-			}
-		}
 
 		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 

@@ -19,24 +19,17 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 		public static float timeSinceLevelLoad { get { return time - s_levelLoad; } }
 
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = s_levelLoad = 0f;
-			frameCount = 0;
+			time = deltaTime = s_levelLoad = 0f;
 			timeScale = 1f;
 		}
 
 		internal static void Advance(float step)
 		{
-			frameCount++;
-			unscaledDeltaTime = step;
-			realtimeSinceStartup += step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
 		}
@@ -82,7 +75,7 @@ namespace UnityEngine
 		public static int height { get { return 1280; } }
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{
@@ -177,8 +170,6 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_dirty |= s_values.Remove(key); }
-		public static void DeleteAll() { s_values.Clear(); s_dirty = true; }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue)
@@ -188,15 +179,6 @@ namespace UnityEngine
 			return s_values.TryGetValue(key, out v) && int.TryParse(v, out i) ? i : defaultValue;
 		}
 		public static void SetInt(string key, int value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			string v;
-			float f;
-			return s_values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-		}
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue)
@@ -305,7 +287,6 @@ namespace UnityEngine
 	public static class GUILayout
 	{
 		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
 		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }

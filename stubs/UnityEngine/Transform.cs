@@ -58,8 +58,6 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulerAngles) { m_localRotation = m_localRotation * Quaternion.Euler(eulerAngles); }
 
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-
 		public Transform parent
 		{
 			get { return m_parent; }
@@ -96,18 +94,6 @@ namespace UnityEngine
 			foreach (Transform child in m_children)
 				if (child.name == name) return child;
 			return gameObject.m_blank ? Engine.BlankChild(gameObject, name).transform : null;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray()) child.SetParent(null);
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (t == parent) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
