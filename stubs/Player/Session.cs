@@ -139,10 +139,21 @@ namespace Player
 				{
 					System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly) s_initialStatics[f] = Copy(f.GetValue(null));
+						if (!f.IsLiteral && (!f.IsInitOnly || f.GetValue(null) is IList)) s_initialStatics[f] = Copy(f.GetValue(null));
 				}
 			}
-			foreach (KeyValuePair<FieldInfo, object> kv in s_initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
+			foreach (KeyValuePair<FieldInfo, object> kv in s_initialStatics)
+			{
+				if (!kv.Key.IsInitOnly)
+				{
+					kv.Key.SetValue(null, Copy(kv.Value));
+					continue;
+				}
+				// A read-only list keeps its object: its items go back instead.
+				IList list = (IList)kv.Key.GetValue(null);
+				list.Clear();
+				foreach (object item in (IList)kv.Value) list.Add(item);
+			}
 			Social.Active = null;
 		}
 

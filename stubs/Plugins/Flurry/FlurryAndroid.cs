@@ -1,5 +1,5 @@
-// Stand-in for the Flurry Android analytics plug-in (FlurryAndroid): logged and ended events are kept in
-// lists and printed.
+// Stand-in for the Flurry Android analytics plug-in (FlurryAndroid): logged events are kept in a list,
+// and logged and ended events are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,14 +8,10 @@ public static class FlurryAndroid
 {
 	/// <summary>Event ids in the order logged.</summary>
 	public static readonly List<string> Events = new List<string>();
-	/// <summary>Timed event ids in the order ended.</summary>
-	public static readonly List<string> EndedEvents = new List<string>();
 
-	public static bool SessionActive { get; private set; }
+	public static void onStartSession(string apiKey, bool enableLogging, bool enableCrashReporting) { }
 
-	public static void onStartSession(string apiKey, bool enableLogging, bool enableCrashReporting) { SessionActive = true; }
-
-	public static void onEndSession() { SessionActive = false; }
+	public static void onEndSession() { }
 
 	public static void logEvent(string eventId, bool timed) { logEvent(eventId, null, timed); }
 
@@ -29,7 +25,6 @@ public static class FlurryAndroid
 
 	public static void endTimedEvent(string eventId, Dictionary<string, string> parameters)
 	{
-		EndedEvents.Add(eventId);
 		Console.WriteLine("[flurry] end " + eventId + Describe(parameters));
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for the Google Analytics v4 Unity plug-in's GoogleAnalyticsV4 component: the events, timings
-// and transactions it is given are kept in lists (shared by every instance) and printed.
+// Stand-in for the Google Analytics v4 Unity plug-in's GoogleAnalyticsV4 component: the events it is
+// given are kept in a list (shared by every instance); events, timings and transactions are printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,10 +7,6 @@ using UnityEngine;
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
 	public static readonly List<EventHitBuilder> Events = new List<EventHitBuilder>();
-	public static readonly List<TimingHitBuilder> Timings = new List<TimingHitBuilder>();
-	public static readonly List<string> Transactions = new List<string>();
-
-	public static bool SessionActive { get; private set; }
 
 	public void LogEvent(EventHitBuilder builder)
 	{
@@ -20,21 +16,19 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
 	public void LogTiming(TimingHitBuilder builder)
 	{
-		Timings.Add(builder);
 		Console.WriteLine("[analytics] timing " + builder.Category);
 	}
 
 	public void LogTransaction(string transId, string affiliation, double revenue, double tax, double shipping)
 	{
-		Transactions.Add(transId);
 		Console.WriteLine("[analytics] transaction " + transId + " " + revenue);
 	}
 
 	public void DispatchHits() { }
 
-	public void StartSession() { SessionActive = true; }
+	public void StartSession() { }
 
-	public void StopSession() { SessionActive = false; }
+	public void StopSession() { }
 
 	public void Dispose() { }
 }

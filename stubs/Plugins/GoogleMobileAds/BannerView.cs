@@ -24,35 +24,26 @@ namespace GoogleMobileAds.Api
 		/// <summary>How many banners are on screen now.</summary>
 		public static int Showing { get; private set; }
 
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-		{
-			AdUnitId = adUnitId;
-			Position = position;
-		}
+		bool m_showing;
 
-		public string AdUnitId { get; private set; }
-		public AdPosition Position { get; private set; }
-		public bool IsLoaded { get; private set; }
-		public bool IsShowing { get; private set; }
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
-		public void LoadAd(AdRequest request) { IsLoaded = true; }
+		public void LoadAd(AdRequest request) { }
 
 		public void Show()
 		{
-			if (IsShowing) return;
-			IsShowing = true;
+			if (m_showing) return;
+			m_showing = true;
 			Showing++;
 			Console.WriteLine("[banner] shown");
 		}
 
-		public void Hide()
+		public void Destroy()
 		{
-			if (!IsShowing) return;
-			IsShowing = false;
+			if (!m_showing) return;
+			m_showing = false;
 			Showing--;
 			Console.WriteLine("[banner] hidden");
 		}
-
-		public void Destroy() { Hide(); }
 	}
 }

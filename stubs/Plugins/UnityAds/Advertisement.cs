@@ -13,20 +13,12 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static void Initialize(string gameId) { }
-
-		public static bool IsReady() { return true; }
-
 		public static bool IsReady(string placementId) { return true; }
-
-		public static void Show() { Show(null, null); }
-
-		public static void Show(string placementId) { Show(placementId, null); }
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			Console.WriteLine("[ad] " + (placementId ?? "default"));
-			if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
+			Console.WriteLine("[ad] " + placementId);
+			options.resultCallback(ShowResult.Finished);
 		}
 	}
 }
