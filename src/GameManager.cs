@@ -406,7 +406,7 @@ public class GameManager : MonoBehaviour
 			pm.hasPet[i] = data.pet != null && i < data.pet.Length && data.pet[i];
 		pm.idxCurrentPet = (data.idxPet >= 0 && data.idxPet < pm.hasPet.Length && pm.hasPet[data.idxPet]) ? data.idxPet : -1;
 
-		if (isDoubleCoin && UIButtonForDoubleCoin.Instance != null)
+		if (isDoubleCoin)
 		{
 			UIButtonForDoubleCoin.Instance.isEnabled = true;
 			UIButtonForDoubleCoin.Instance.mask.SetActive(true);
@@ -620,7 +620,7 @@ public class GameManager : MonoBehaviour
 		Vector3 point = label.position;
 		Camera uiCamera = IngameUIManager.Instance.camera;
 		Camera worldCamera = CameraManager.Instance.mainCam.camera;
-		if (uiCamera != null && worldCamera != null && uiCamera != worldCamera)
+		if (uiCamera != worldCamera)
 		{
 			Vector3 screen = uiCamera.WorldToScreenPoint(point);
 			screen.z = parent.position.z - worldCamera.transform.position.z;
@@ -638,8 +638,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void ShowBanner(bool show)
 	{
-		if (bannerView != null)
-			bannerView.gameObject.SetActive(show && !isAdRemoved);
+		bannerView.gameObject.SetActive(show && !isAdRemoved);
 	}
 
 	/// <summary>
@@ -670,8 +669,7 @@ public class GameManager : MonoBehaviour
 	public void DoubleCoin()
 	{
 		isDoubleCoin = true;
-		if (UIButtonForDoubleCoin.Instance != null)
-			UIButtonForDoubleCoin.Instance.DoubleCoin();
+		UIButtonForDoubleCoin.Instance.DoubleCoin();
 		IngameUIManager.Instance.setDoubleImage();
 		SaveData();
 	}
@@ -696,8 +694,7 @@ public class GameManager : MonoBehaviour
 	void SetPushSprite()
 	{
 		IngameUIManager ui = IngameUIManager.Instance;
-		if (ui.setNotificationRenderer != null)
-			ui.setNotificationRenderer.sprite = isLocalPush ? ui.checkSprite : ui.nonCheckSprite;
+		ui.setNotificationRenderer.sprite = isLocalPush ? ui.checkSprite : ui.nonCheckSprite;
 	}
 	#endregion
 }
