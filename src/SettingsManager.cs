@@ -43,7 +43,7 @@ public class SettingsManager : MonoBehaviour
 			switch (Application.systemLanguage)
 			{
 			case SystemLanguage.Korean:
-				PlayerPrefs.SetInt("Language", 2);
+				PlayerPrefs.SetInt("Language", 1);
 				break;
 
 			case SystemLanguage.German:
@@ -67,7 +67,7 @@ public class SettingsManager : MonoBehaviour
 				break;
 
 			default:
-				PlayerPrefs.SetInt("Language", 1);
+				PlayerPrefs.SetInt("Language", 2);
 				break;
 			}
 		}

@@ -113,16 +113,19 @@ namespace Game.Tests
 				for (int i = 0; i < 7; i++) GameManager.unlockedStages[i] = true;
 				GameManager.stage = 8;
 			});
-			Assert.Equal(20, UI.stageText.fontSize);
+			Assert.Equal("Eiffel Tower", UI.stageText.text);
+			Assert.Equal(15, UI.stageText.fontSize);
 
 			Play("tap UIButtonForSettings", "tap UIButtonForLanguageSetter");
 			Assert.True(UI.isLanguageSetter);
 			Play("tap UIButtonForLanageChange3");
 			Assert.Equal(I18NLanguage.Russian, SettingsManager.LanguageType);
 			Assert.Equal((int)I18NLanguage.Russian, PlayerPrefs.GetInt("Language"));
+			Assert.Equal("Эйфелева башня", UI.stageText.text);
 			Assert.Equal(17, UI.stageText.fontSize);
-			Play("tap UIButtonForLanageChange0");
-			Assert.Equal(15, UI.stageText.fontSize);
+			Play("tap UIButtonForLanageChange1");
+			Assert.Equal("에펠탑", UI.stageText.text);
+			Assert.Equal(20, UI.stageText.fontSize);
 
 			Play("back");
 			Assert.False(UI.isLanguageSetter);
@@ -131,7 +134,7 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 
 			Restart();
-			Assert.Equal(I18NLanguage.English, SettingsManager.LanguageType);
+			Assert.Equal(I18NLanguage.Korean, SettingsManager.LanguageType);
 		}
 
 		[Fact]
@@ -284,6 +287,13 @@ namespace Game.Tests
 		// ------------------------------------------------------------ rules and branches
 
 		[Fact]
+		public void FirstStart_WithNoSaveAnEnglishSystemStartsInEnglish()
+		{
+			Assert.Equal(I18NLanguage.English, SettingsManager.LanguageType);
+			Assert.Contains("text stageText: Forest", Game.Run("show"));
+		}
+
+		[Fact]
 		public void TitleScreen_SettingsLanguageAndCopyIdWorkBeforeTheGameStartsAndCloseBackToTitle()
 		{
 			Play("wait 3", "tap UIButtonForCopyID");
@@ -309,13 +319,13 @@ namespace Game.Tests
 			StartReturning();
 			int mark = Mark;
 			Play("tap UIButtonForMusic", "tap UIButtonForSound", "tap UIButtonForCredit", "tap UIButtonForSetNotification",
-				"tap UIButtonForCopyID", "tap UIButtonForSave", "tap UIButtonForLoad", "tap UIButtonForLanageChange0");
+				"tap UIButtonForCopyID", "tap UIButtonForSave", "tap UIButtonForLoad", "tap UIButtonForLanageChange1");
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.Equal(0, PlayerPrefs.GetInt("Music") + PlayerPrefs.GetInt("Sound"));
 			Assert.False(UI.isCredit);
 			Assert.True(GameManager.isLocalPush);
 			Assert.Equal("", Clipboard.GetString());
-			Assert.NotEqual(I18NLanguage.English, SettingsManager.LanguageType);
+			Assert.Equal(I18NLanguage.English, SettingsManager.LanguageType);
 
 			// The achievements button works at home only, not over the settings.
 			Play("tap UIButtonForSettings", "tap UIButtonForAchievement");
