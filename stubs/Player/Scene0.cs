@@ -120,11 +120,18 @@ namespace Player
 			Add<MainObjectManager>("MainObjectManager");
 			Add<MainScreenBg>("MainScreenBg");
 			Add<StageMenuScroll>("StageMenuScroll").gameObject.AddComponent<BoxCollider2D>().gameObject.layer = LayerMask.NameToLayer("ScrollLayer");
-			Add<PetManager>("PetManager").isMoveAround = true;
 
 			// 5. The three diggers and their manager.
 			CharacterManager characters = Add<CharacterManager>("CharacterManager");
 			characters.changeSpeed = 4f;
+			// The team steps one block at a time between the shaft's walls, from its start above onto the first row.
+			characters.marginX = characters.marginY = blocks.marginX;
+			characters.minX = blocks.blockStartX;
+			characters.maxX = -blocks.blockStartX;
+			characters.transform.localPosition = characters.startPos;
+			characters.startMarginY = characters.startPos.y - characters.marginY - blocks.blockStartY;
+			characters.isMoveAround = true; // at home from the start, as after each day
+			Add<PetManager>("PetManager", characters.transform).isMoveAround = true; // the pet keeps to the team's space
 			for (int i = 1; i <= 3; i++)
 			{
 				CharacterObject c = Add<CharacterObject>("character" + i, characters.transform);

@@ -104,12 +104,31 @@ namespace Player
 			foreach (BlockObject b in Object.FindObjectsOfType(typeof(BlockObject)))
 				if (b.currentType == BlockManager.BlockType.Hurdle && !Parked(b)) hurdles.Add(b.name);
 			sb.Append("hurdle: ").Append(string.Join(", ", hurdles)).Append('\n');
+			sb.Append("open: ").Append(string.Join(", ", Open())).Append('\n');
 			foreach (TextMesh t in Object.FindObjectsOfType(typeof(TextMesh)))
 				if (!string.IsNullOrEmpty(t.text)) sb.Append("text ").Append(t.name).Append(": ").Append(t.text.Replace("\n", " / ")).Append('\n');
 			sb.AppendFormat(CultureInfo.InvariantCulture, "gold {0}, crystals {1}, stage {2}, floor {3}, day {4}, play {5}",
 				GameManager.gold, GameManager.crystal, GameManager.stage, GameManager.currentFloor, GameManager.day,
 				GameManager.Instance == null ? "-" : GameManager.Instance.currentPlayType.ToString());
 			return sb.ToString();
+		}
+
+		static readonly string[] s_popups = { "isQuit", "isShop", "isSetting", "isUpgrade", "isBuildHouse", "isStageMenu", "isBook", "isPet", "isTip",
+			"isCredit", "isLanguageSetter", "isPromotion", "isSavingPage", "isDoubleCoinUI", "isItemInfoOpen", "isShopOpen", "isPurchaseOpen" };
+
+		/// <summary>The popups the UI holds open (its true flags), then the walk-through's active panels and pointers.</summary>
+		static IEnumerable<string> Open()
+		{
+			BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			if (IngameUIManager.Instance != null)
+				foreach (string flag in s_popups)
+					if ((bool)typeof(IngameUIManager).GetField(flag, fields).GetValue(IngameUIManager.Instance)) yield return flag;
+			if (Tutorial.Instance != null)
+				foreach (FieldInfo f in typeof(Tutorial).GetFields())
+				{
+					GameObject panel = f.FieldType == typeof(GameObject) ? (GameObject)f.GetValue(Tutorial.Instance) : null;
+					if (panel != null && panel.activeInHierarchy) yield return f.Name;
+				}
 		}
 
 		/// <summary>Pools park their idle objects far off screen, at 999 or 9999.</summary>

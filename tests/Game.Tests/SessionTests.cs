@@ -53,9 +53,11 @@ namespace Game.Tests
 			IngameUIManager ui = IngameUIManager.Instance;
 			Play("wait 3", "back");
 			Assert.True(ui.isQuit);
+			Assert.Equal(new[] { "isQuit" }, Listed("open"));
 			Assert.Equal(GameManager.PlayType.UI, GameManager.Instance.currentPlayType);
 			Play("tap UIButtonForCloseQuit");
 			Assert.False(ui.isQuit);
+			Assert.Empty(Listed("open"));
 			Assert.Equal(GameManager.PlayType.Main, GameManager.Instance.currentPlayType);
 
 			StartReturning();
@@ -132,7 +134,7 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Dig, GameManager.Instance.currentPlayType);
 
 			// The first broken block holds the diggers until coins are taken.
-			WaitUntil(() => t.coinInfo.activeSelf, 10, "the coin panel");
+			WaitUntil(() => Listed("open").Contains("coinInfo"), 10, "the coin panel");
 			Assert.True(CharacterManager.Instance.isPaused);
 			foreach (string coin in Listed("pick up")) Play("tap " + coin);
 			WaitUntil(() => t.feverPointer.activeSelf, 10, "the fever pointer");
@@ -225,10 +227,9 @@ namespace Game.Tests
 		[Fact]
 		public void J52_AtHomeTheDiggersAndPetWanderAndChat_CloudsDrift()
 		{
-			// Home comes alive after a day's dig.
+			// Home is alive from the start.
 			StartReturning(() => GameManager.crystal = 50);
-			Play("tap UIButtonForPet", "tap UIButtonForPetPopup0", "tap UIButtonForClosePetMenu", "wait 1", "tap UIButtonForStartDig", "wait 1");
-			WaitUntil(() => GameManager.Instance.currentPlayType == GameManager.PlayType.Home, 30, "the end of the day");
+			Play("tap UIButtonForPet", "tap UIButtonForPetPopup0", "tap UIButtonForClosePetMenu");
 			CharacterObject[] c = CharacterManager.Instance.characters;
 			Vector3[] start = c.Select(x => x.transform.localPosition).Concat(new[] { PetManager.Instance.pets[0].transform.localPosition }).ToArray();
 			Cloud cloud = UnityEngine.Object.FindObjectsOfType(typeof(Cloud)).Cast<Cloud>().First(x => x.name == "@Cloud");

@@ -281,6 +281,23 @@ namespace Game.Tests
 			Assert.True(pets.btnPet[1].selectedBtn.activeSelf);
 		}
 
+		[Theory]
+		[InlineData(0, 1)] // the broom banks the coins it passes
+		[InlineData(1, 9)] // the archer shoots hurdles down, common on stage 9
+		public void J37_InADigWithNoTouchesThePetDoesItsWork(int pet, int stage)
+		{
+			StartReturning(() =>
+			{
+				GameManager.crystal = 100;
+				GameManager.stage = stage;
+				for (int i = 0; i < stage - 1; i++) GameManager.unlockedStages[i] = true;
+				CharacterManager.Instance.moveSpeed = 100;
+				foreach (CharacterObject c in CharacterManager.Instance.characters) c.info.stamina = c.info.power = c.info.speed = 50;
+			});
+			Play("tap UIButtonForPet", "tap UIButtonForPetPopup" + pet, "tap UIButtonForClosePetMenu", "tap UIButtonForStartDig");
+			WaitUntil(() => pet == 0 ? GameManager.gold > 0 : GameManager.breakMonster > 0, 60);
+		}
+
 		// ------------------------------------------------------------------ the rules they rest on
 
 		[Theory]
