@@ -208,10 +208,22 @@ public class GameManager : MonoBehaviour
 		ui.coinText.cachedTextMesh.text = ChangeCoin(gold);
 		ui.crystalText.cachedTextMesh.text = crystal.ToString();
 		ui.dayText.Set(day);
+		ui.textObjectId.text = ObjectId;
 		SetPushSprite();
 		ShowBanner(true);
+		// The analytics session runs from here to the quit.
+		AnalyzeManager.init();
 
 		StartCoroutine(EndSplash());
+	}
+
+	/// <summary>
+	/// Saves, so the box goes on filling from now while the game is closed, and ends the analytics session.
+	/// </summary>
+	void OnApplicationQuit()
+	{
+		SaveData();
+		AnalyzeManager.OnApplicationQuit();
 	}
 
 	IEnumerator EndSplash()
@@ -260,6 +272,8 @@ public class GameManager : MonoBehaviour
 		data.saveCoinLimitData = saveCoinLimit;
 		data.saveCoinLevel = saveCoinLevel;
 		data.saveCoinTime = new long[maxStages];
+		for (int i = 0; i < maxStages; i++)
+			data.saveCoinTime[i] = DateTime.UtcNow.Ticks;
 		data.isNewVersion = isNewVersion;
 		data.breakBlock = breakBlock;
 		data.breakLine = breakLine;
@@ -406,6 +420,15 @@ public class GameManager : MonoBehaviour
 			pm.hasPet[i] = data.pet != null && i < data.pet.Length && data.pet[i];
 		pm.idxCurrentPet = (data.idxPet >= 0 && data.idxPet < pm.hasPet.Length && pm.hasPet[data.idxPet]) ? data.idxPet : -1;
 
+		// Each running stage bonus filled the box while the game was closed.
+		UIStageBonus[] bonuses = IngameUIManager.Instance.stageBonus;
+		for (int i = 0; i < bonuses.Length && i < data.saveCoinTime.Length; i++)
+		{
+			bonuses[i].Set();
+			if (bonuses[i].isBonus)
+				savingCoin = (int)Math.Min(savingCoin + bonuses[i].rate * (DateTime.UtcNow.Ticks - data.saveCoinTime[i]) / TimeSpan.TicksPerSecond, saveCoinLimit);
+		}
+
 		if (isDoubleCoin)
 		{
 			UIButtonForDoubleCoin.Instance.isEnabled = true;
@@ -440,7 +463,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Applies the cloud save, keeps it as the local save and rebuilds the screen from it.
+	/// Applies the cloud save with the purchases held now, keeps that as the local save and rebuilds
+	/// the screen from it.
 	/// </summary>
 	public void LoadFromCloud()
 	{
@@ -455,10 +479,14 @@ public class GameManager : MonoBehaviour
 				return;
 			}
 
+			// The purchases the player holds now are kept.
+			bool adRemoved = isAdRemoved, doubleCoin = isDoubleCoin;
 			m_loadedData = data;
 			ApplyData(data);
+			isAdRemoved |= adRemoved;
+			isDoubleCoin |= doubleCoin;
 			ApplySceneData(data);
-			PlayerPrefs.SetString(SaveKey, Convert.ToBase64String(bytes));
+			SaveData();
 			RefreshScreen();
 			Toast("Loaded from the cloud");
 		});
@@ -514,12 +542,15 @@ public class GameManager : MonoBehaviour
 
 	#region Stage and house
 	/// <summary>
-	/// Records floor as the current stage's floor count and saves; the house shows it elsewhere.
+	/// Records floor as the current stage's floor count, refreshes the stage's bonus and saves; the
+	/// house shows it elsewhere.
 	/// </summary>
 	public void SetFloor(int floor)
 	{
 		currentFloor = floor;
 		stageFloors[stage - 1] = floor;
+		if (stage - 1 < IngameUIManager.Instance.stageBonus.Length)
+			IngameUIManager.Instance.stageBonus[stage - 1].Set();
 		SaveData();
 	}
 

@@ -20,7 +20,7 @@ public class UIStageBonus : MonoBehaviour
 		get { return System.Array.IndexOf(IngameUIManager.Instance.stageBonus, this) + 1; }
 	}
 
-	private float rate
+	public float rate
 	{
 		get { return stage * (1f + (float)GameManager.stageBonusTime[stage - 1]); }
 	}

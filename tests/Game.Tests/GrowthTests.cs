@@ -41,7 +41,7 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.UI, GameManager.Instance.currentPlayType);
 			Assert.True(IngameUIManager.Instance.isUpgrade);
 			Play("tap UIButtonForUpgradeOptionPower1");
-			Restart();
+			Game.Start(); // the process ends without a quit
 			Assert.Equal(1, Info(0).power);
 			Assert.Equal(100, GameManager.gold);
 
@@ -115,22 +115,24 @@ namespace Game.Tests
 		[Fact]
 		public void J20_FloorIsBuiltFromTheHouseMenuAndSaved()
 		{
-			StartReturning(() => { GameManager.gold = 100; At(1, 1); });
+			StartReturning(() => GameManager.gold = 100);
 			Play("tap UIButtonForBuildHouse");
 			Assert.Equal(GameManager.PlayType.UI, GameManager.Instance.currentPlayType);
 			string menu = Show();
-			Assert.Contains("text floorText: 2\n", menu);
-			Assert.Contains("text priceText: 80\n", menu);
+			Assert.Contains("text floorText: 1\n", menu);
+			Assert.Contains("text priceText: 10\n", menu);
 			Play("tap UIButtonForBuildFloor");
-			Assert.Equal(20, GameManager.gold);
-			Assert.Equal(2, GameManager.currentFloor);
+			Assert.Equal(90, GameManager.gold);
+			Assert.Equal(1, GameManager.currentFloor);
 			Assert.True(IngameUIManager.isBuilding);
 			Play("wait 4");
 			Assert.False(IngameUIManager.isBuilding);
 			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
+			// The first floor starts the stage's bonus: the saving box fills at a coin a second.
+			Assert.InRange(GameManager.savingCoin, 3, 4);
 			Restart();
-			Assert.Equal(2, GameManager.stageFloors[0]);
-			Assert.Equal(20, GameManager.gold);
+			Assert.Equal(1, GameManager.stageFloors[0]);
+			Assert.Equal(90, GameManager.gold);
 		}
 
 		[Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,8 +68,15 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
 			Play("back", "tap UIButtonForQuit");
 			Assert.False(Game.Quit);
+			TextWriter console = Console.Out;
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
 			Play("wait 0.3");
+			Console.SetOut(console);
 			Assert.True(Game.Quit);
+			// The analytics sessions end with the game.
+			Assert.Contains("[analytics] session ended", printed.ToString());
+			Assert.Contains("[flurry] session ended", printed.ToString());
 		}
 
 		[Fact]

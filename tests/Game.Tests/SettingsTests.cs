@@ -181,7 +181,9 @@ namespace Game.Tests
 		{
 			StartReturning();
 			int mark = Mark;
-			Play("tap UIButtonForSettings", "tap UIButtonForCopyID");
+			Play("tap UIButtonForSettings");
+			Assert.Contains("text textObjectId: " + GameManager.ObjectId + "\n", Game.Run("show"));
+			Play("tap UIButtonForCopyID");
 			Assert.Equal(GameManager.ObjectId, Clipboard.GetString());
 			Assert.NotEmpty(GameManager.ObjectId);
 			Assert.Contains("[toast] UserID Copied", PrintedSince(mark));
@@ -208,15 +210,22 @@ namespace Game.Tests
 			Play("tap UIButtonForQuickUpgrade");
 			Assert.Equal(495, GameManager.gold);
 			Assert.Equal(7f, Levels());
+			AndroidInAppPurchaseManager.MarkPaidForTest("doublecoin");
+			Play("tap UIButtonForOpenShop", "tap UIButtonForDoubleCoin", "tap UIButtonForCloseShop");
+			Assert.True(GameManager.Instance.isDoubleCoin);
 
 			Play("tap UIButtonForSettings", "tap UIButtonForLoad");
 			Assert.Equal(500, GameManager.gold);
 			Assert.Contains("text coinText: 500", Game.Run("show"));
 			Assert.Equal(6f, Levels());
 			Assert.Contains("[toast] Loaded from the cloud", m_out.ToString());
+			// The purchase made after the cloud save is kept.
+			Assert.True(GameManager.Instance.isDoubleCoin && GameManager.Instance.isAdRemoved);
+			Assert.False(GameManager.Instance.bannerView.gameObject.activeSelf);
 
 			Restart();
 			Assert.Equal(500, GameManager.gold);
+			Assert.True(GameManager.Instance.isDoubleCoin);
 		}
 
 		[Fact]

@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Game.Tests
@@ -188,6 +190,16 @@ namespace Game.Tests
 			});
 		}
 
+		/// <summary>Quits, stays away that long and starts again; returns the seconds from the quit to the start.</summary>
+		double RestartAfter(double seconds)
+		{
+			Stopwatch away = Stopwatch.StartNew();
+			Play("quit");
+			Thread.Sleep(TimeSpan.FromSeconds(seconds));
+			Game.Start();
+			return away.Elapsed.TotalSeconds;
+		}
+
 		[Fact]
 		public void J34_SavingBoxFillsToItsLimitAndIsBankedThenOffersTheDouble()
 		{
@@ -218,6 +230,19 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, Manager.currentPlayType);
 			Restart();
 			Assert.Equal(110, GameManager.gold);
+
+			// Closed, the box goes on filling at its rate.
+			int box = GameManager.savingCoin;
+			double away = RestartAfter(1.5);
+			Assert.InRange(GameManager.savingCoin - box, 15, (int)(10 * away) + 1);
+		}
+
+		[Fact]
+		public void SavingBox_FillsWhileClosedNoFurtherThanItsLimit()
+		{
+			StartWithFillingBox(() => GameManager.savingCoin = 95);
+			RestartAfter(0.5);
+			Assert.Equal(100, GameManager.savingCoin);
 		}
 
 		[Fact]

@@ -1,5 +1,5 @@
 // Stand-in for the Flurry Android analytics plug-in (FlurryAndroid): logged events are kept in a list,
-// and logged and ended events are printed.
+// and logged and ended events and the end of the session are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,7 @@ public static class FlurryAndroid
 
 	public static void onStartSession(string apiKey, bool enableLogging, bool enableCrashReporting) { }
 
-	public static void onEndSession() { }
+	public static void onEndSession() { Console.WriteLine("[flurry] session ended"); }
 
 	public static void logEvent(string eventId, bool timed) { logEvent(eventId, null, timed); }
 

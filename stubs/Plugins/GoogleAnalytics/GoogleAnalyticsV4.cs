@@ -1,5 +1,6 @@
 // Stand-in for the Google Analytics v4 Unity plug-in's GoogleAnalyticsV4 component: the events it is
-// given are kept in a list (shared by every instance); events, timings and transactions are printed.
+// given are kept in a list (shared by every instance); events, timings, transactions and the end of the
+// session are printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -28,7 +29,7 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
 	public void StartSession() { }
 
-	public void StopSession() { }
+	public void StopSession() { Console.WriteLine("[analytics] session ended"); }
 
 	public void Dispose() { }
 }
