@@ -26,6 +26,17 @@ namespace Game.Tests
 			foreach (string command in commands) Assert.Equal("", Game.Run(command));
 		}
 
+		/// <summary>Plays the commands and returns what the game and its plug-ins printed meanwhile (dialogs, ads, offer wall).</summary>
+		protected string Printed(params string[] commands)
+		{
+			StringWriter printed = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(printed);
+			try { Play(commands); }
+			finally { Console.SetOut(console); }
+			return printed.ToString();
+		}
+
 		/// <summary>Quits and starts the game again, as a new process on this machine would, with what it saved.</summary>
 		protected void Restart()
 		{

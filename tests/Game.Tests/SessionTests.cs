@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -68,15 +67,11 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, GameManager.Instance.currentPlayType);
 			Play("back", "tap UIButtonForQuit");
 			Assert.False(Game.Quit);
-			TextWriter console = Console.Out;
-			StringWriter printed = new StringWriter();
-			Console.SetOut(printed);
-			Play("wait 0.3");
-			Console.SetOut(console);
+			string printed = Printed("wait 0.3");
 			Assert.True(Game.Quit);
 			// The analytics sessions end with the game.
-			Assert.Contains("[analytics] session ended", printed.ToString());
-			Assert.Contains("[flurry] session ended", printed.ToString());
+			Assert.Contains("[analytics] session ended", printed);
+			Assert.Contains("[flurry] session ended", printed);
 		}
 
 		[Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
@@ -12,17 +11,6 @@ namespace Game.Tests
 	{
 		static GameManager Manager { get { return GameManager.Instance; } }
 		static IngameUIManager UI { get { return IngameUIManager.Instance; } }
-
-		/// <summary>Plays the commands and returns what the game and its plug-ins printed meanwhile (dialogs, ads, offer wall).</summary>
-		string Printed(params string[] commands)
-		{
-			StringWriter printed = new StringWriter();
-			TextWriter console = Console.Out;
-			Console.SetOut(printed);
-			try { Play(commands); }
-			finally { Console.SetOut(console); }
-			return printed.ToString();
-		}
 
 		/// <summary>The lines that `show` prints.</summary>
 		string[] Screen()
