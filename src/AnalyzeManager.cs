@@ -147,8 +147,8 @@ public class AnalyzeManager
 	public static void buy(CategoryType category, ActionType action)
 	{
 		init ();
-		// The action name is the transaction id, and the amount is 1.99 for every action.
-		googleAnalystics.LogTransaction (action.ToString (), string.Empty, 1.99, 0, 0);
+		// The action name is the transaction id, and its price part is the amount: crystalPurchase0_99 is 0.99.
+		googleAnalystics.LogTransaction (action.ToString (), string.Empty, double.Parse (action.ToString ().Substring ("crystalPurchase".Length).Replace ('_', '.'), System.Globalization.CultureInfo.InvariantCulture), 0, 0);
 		FlurryAndroid.logEvent(action.ToString(),false);
 	}
 	

@@ -200,8 +200,8 @@ public class GameCenterManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Init must run first, or the lookup throws KeyNotFoundException. Both types compute reportVal
-	/// / max, so with max 1, a reportVal of 1 reports 1.0.
+	/// Init must run first, or the lookup throws KeyNotFoundException. Both types report reportVal
+	/// / max as a percentage, so with max 1, a reportVal of 1 reports 100.
 	/// </summary>
 	public static void ReportProgress (AchievementName name, int reportVal)
 	{
@@ -219,7 +219,7 @@ public class GameCenterManager : MonoBehaviour
 		}
 
 		// The result callback ignores the outcome, so a failed report is not retried.
-		Social.ReportProgress(AchievementIDList[(int)name], percentCompleted, delegate(bool success) {
+		Social.ReportProgress(AchievementIDList[(int)name], percentCompleted * 100, delegate(bool success) {
 		});
 	}
 	
@@ -236,7 +236,7 @@ public class GameCenterManager : MonoBehaviour
 			break;
 		}
 
-		Social.ReportProgress (AchievementIDList [(int)name], (int)percentCompleted, delegate(bool success) {
+		Social.ReportProgress (AchievementIDList [(int)name], percentCompleted * 100, delegate(bool success) {
 		});
 	}
 	

@@ -79,7 +79,7 @@ public class I18NCSVParser
 		if (!isLoad)
 		{
 			LanguageBag.Clear();
-			string[] lines = m_csvText.Split('\n');
+			string[] lines = m_csvText.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 			
 			for (int i = 1; i < lines.Length; i++)
 			{
@@ -94,8 +94,7 @@ public class I18NCSVParser
 					parse[j] = CreateMultiLine(parse[j]);
 				}			
 
-				// A duplicate id throws from Dictionary.Add; a trailing empty line also fails here
-				// with too few fields.
+				// A duplicate id throws from Dictionary.Add; empty lines were left out by the split.
 				LanguageBag.Add(parse[0], new LanguageData(parse[1] ,parse[2], parse[3], parse[4], parse[5], parse[6], parse[7], parse[8], parse[9]));
 			}
 			isLoad = true;

@@ -234,6 +234,11 @@ public class IngameUIManager : MonoBehaviour
         checkAvilAlter();
     }
 
+    void OnDestroy()
+    {
+        UII18NLabel.OnNotifyLanguageChanged -= onChangeLangauge;
+    }
+
     public void setDoubleImage()
     {
         doubleObject.SetActive(GameManager.Instance.isDoubleCoin);
@@ -343,10 +348,8 @@ public class IngameUIManager : MonoBehaviour
                         CloseDoubleCoinUI();
 					}                  
                 }
-                // This block runs on every back press in UI mode, even when the block above
-                // already closed something. It only has an effect when the language setter or the
-                // credits are open.
-                if (Input.GetKeyDown(KeyCode.Escape))
+                // This block acts only when the language setter or the credits are open.
+                if ((isLanguageSetter || isCredit) && Input.GetKeyDown(KeyCode.Escape))
                 {
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.ButtonClick);
 
@@ -993,11 +996,10 @@ public class IngameUIManager : MonoBehaviour
 
         int quickId = quickInfos[0].id;
 
-        // When the cheapest option is already the one on the button, the next cheapest id is taken
-        // into quickId.
+        // When the cheapest option is already the one on the button, the next cheapest is offered.
         if (current == quickId)
         {
-            quickId = quickInfos[1].id;
+            current = quickId = quickInfos[1].id;
         }
         else
         {
@@ -2701,10 +2703,12 @@ public class IngameUIManager : MonoBehaviour
             }
             else if (isBook)
             {
+                CloseBook();
                 isBook = false;
             }
             else if (isPet)
             {
+                ClosePetMenu();
                 isPet = false;
             }
             else if (isUpgrade)

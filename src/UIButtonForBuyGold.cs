@@ -13,9 +13,8 @@ public class UIButtonForBuyGold : UIButton {
 				// The coin sound plays even when crystals are short.
 				AudioManager.Instance.PlaySFX (AudioManager.SFXType.TouchCoin, true);
 				if (GameManager.crystal >= 100) {
-					// Skipped only when gold is already at int.MaxValue; the add itself can still
-					// overflow.
-					if (GameManager.gold < int.MaxValue) {
+					// Skipped when the exchanged gold would pass int.MaxValue.
+					if (GameManager.gold <= int.MaxValue - (int)IngameUIManager.Instance.Exchange ()) {
 						GameManager.crystal -= 100;
 						IngameUIManager.Instance.SetCrystal (GameManager.crystal);
 						GameManager.gold += (int)IngameUIManager.Instance.Exchange ();

@@ -12,12 +12,13 @@ public class UIButtonForCloseSaveCoin : UIButton
 		base.OnPress (press, startPos);
 
 		if (press) {
-			// The press scale is never reset on release here.
 			transform.localScale = new Vector3(0.9f,0.9f,0.9f);
 			if(!isDoubleCoinUI)
 				IngameUIManager.Instance.CloseSavingCoinPage();
 			else
 				IngameUIManager.Instance.CloseDoubleCoinUI();
+		} else {
+			transform.localScale = Vector3.one;
 		}
 	}
 }

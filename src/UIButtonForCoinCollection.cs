@@ -42,8 +42,8 @@ public class UIButtonForCoinCollection : UIButton
 
                 if (press == true)
                 {
-                    // When no ad is ready, the player still gets a single payout, so the double
-                    // screen never leaves coins unbanked.
+                    // When no ad is ready, or it is skipped, the double screen closes: the single
+                    // payout was banked by the first collect.
                     if (Advertisement.IsReady("bonusCoin"))
                     {
                         Advertisement.Show("bonusCoin", new ShowOptions()
@@ -64,7 +64,7 @@ public class UIButtonForCoinCollection : UIButton
                                 else if (result == ShowResult.Skipped)
                                 {
                                     EditorDebug.Log("Excess Ads Count!");
-                                    collectCoins(false);
+                                    IngameUIManager.Instance.CloseDoubleCoinUI();
                                 }
                             }
                         });
@@ -75,7 +75,7 @@ public class UIButtonForCoinCollection : UIButton
                     else
                     {
                         EditorDebug.Log("Ads Error!");
-                        collectCoins(false);
+                        IngameUIManager.Instance.CloseDoubleCoinUI();
                     }
                    
 

@@ -105,18 +105,20 @@ public class UIButtonForFeverMode : UIButton
                         }
                     }
 
-                    else
+                    else if (isGenieTouched == false)
                     {
                         currentFever.transform.localScale = new Vector3(0.99f, 1, 1);
                         feverButtonImage.sprite = this.fever[1];
                         this.isFever = true;
                         feverEnabled = true;
+                        isGenieTouched = true;
                     }
 
                 }
 
-                else
+                else if (isGenieTouched == false)
                 {
+                    isGenieTouched = true;
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.ActiveFever);
                     Set(true, CharacterManager.Instance.characters[0]);
 

@@ -237,11 +237,11 @@ namespace Game.Tests
 			Assert.Equal(GameManager.PlayType.Home, PlayType);
 			Assert.True(GameManager.breakBlock >= 10);
 			var earned = Assert.Single(PlayGamesPlatform.Instance.Achievements);
-			Assert.Equal(1d, earned.Value);
+			Assert.Equal(100d, earned.Value); // per cent: unlocked
 
 			int mark = Mark;
 			Play("tap UIButtonForAchievement");
-			Assert.Contains("[achievements] " + earned.Key + " 1", PrintedSince(mark));
+			Assert.Contains("[achievements] " + earned.Key + " 100", PrintedSince(mark));
 		}
 
 		[Fact]
@@ -300,6 +300,15 @@ namespace Game.Tests
 		{
 			Assert.Equal(I18NLanguage.English, SettingsManager.LanguageType);
 			Assert.Contains("text stageText: Forest", Game.Run("show"));
+		}
+
+		[Fact]
+		public void Texts_LoadAlsoWhenTheFileEndsWithANewLine()
+		{
+			string english = I18NTexts.Get(637);
+			I18NCSVParser.SetCSV(Resources.Load<TextAsset>("I18NTexts").text + "\n");
+			I18NCSVParser.Instance.Load();
+			Assert.Equal(english, I18NTexts.Get(637));
 		}
 
 		[Fact]

@@ -75,12 +75,17 @@ namespace Game.Tests
 			AndroidInAppPurchaseManager.MarkPaidForTest("crystal800");
 			printed = Printed("tap UIButtonForPurchase1");
 			Assert.DoesNotContain("[dialog]", printed);
+			Assert.Contains("[analytics] transaction crystalPurchase1_99 1.99", printed);
 			Assert.Equal(7 + 250, GameManager.crystal);
 			Assert.True(Manager.isAdRemoved);
 			Assert.False(Manager.bannerView.gameObject.activeSelf);
 
+			// Each pack goes to the analytics at its own price.
+			AndroidInAppPurchaseManager.MarkPaidForTest("crystal300");
+			Assert.Contains("[analytics] transaction crystalPurchase0_99 0.99", Printed("tap UIButtonForPurchase0"));
+
 			Restart();
-			Assert.Equal(257, GameManager.crystal);
+			Assert.Equal(357, GameManager.crystal);
 			Assert.True(Manager.isAdRemoved);
 			Assert.False(Manager.bannerView.gameObject.activeSelf);
 		}
@@ -166,6 +171,20 @@ namespace Game.Tests
 			Assert.Equal(1 + crystals, GameManager.crystal);
 		}
 
+		[Theory]
+		[InlineData("UIButtonForPet")]
+		[InlineData("UIButtonForOpenBook")]
+		public void OfferWallReward_ClosesThePetMenuOrTheBookOpenUnderIt(string openButton)
+		{
+			StartReturning();
+			Play("tap " + openButton);
+			Tapjoy.TJCurrency.AwardForTest("coins", 500);
+			Play("wait 4");
+			UnityEngine.GameObject menu = openButton == "UIButtonForPet" ? UI.petUI : UI.bookUI;
+			Assert.Equal("CloseShop", menu.animation.lastPlayed);
+			Assert.Equal(GameManager.PlayType.Home, Manager.currentPlayType);
+		}
+
 		/// <summary>Stage 1 with a floor and a row bonus of 9 fills the box by 10 coins a second up to its limit of 100.</summary>
 		void StartWithFillingBox(Action more = null)
 		{
@@ -245,6 +264,19 @@ namespace Game.Tests
 			// The video pays the collected 100 again: double in all.
 			Assert.Equal(210, GameManager.gold);
 			Assert.Equal(2, GameManager.collectTotalCount);
+			Assert.False(UI.isDoubleCoinUI);
+			Assert.Equal(GameManager.PlayType.Home, Manager.currentPlayType);
+		}
+
+		[Fact]
+		public void DoubleOffer_WithNoAdReadyClosesThePageAndKeepsTheSinglePayout()
+		{
+			StartWithFillingBox();
+			Play("wait 11", "tap BonusCoinStore", "tap UIButtonForCoinCollection");
+			UnityEngine.Advertisements.Advertisement.ReadyForTest = false;
+			Play("tap UIButtonForCoinCollectionDouble");
+			Assert.Equal(110, GameManager.gold);
+			Assert.Equal(1, GameManager.collectTotalCount);
 			Assert.False(UI.isDoubleCoinUI);
 			Assert.Equal(GameManager.PlayType.Home, Manager.currentPlayType);
 		}

@@ -1,5 +1,5 @@
-// Stand-in for the Unity Ads plug-in (UnityEngine.Advertisements): ads are always ready, and a shown ad
-// is printed and finishes at once.
+// Stand-in for the Unity Ads plug-in (UnityEngine.Advertisements): ads are ready unless a test says
+// otherwise, and a shown ad is printed and finishes at once.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,7 +13,10 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool IsReady(string placementId) { return true; }
+		/// <summary>For tests only: false when no ad is to be had.</summary>
+		public static bool ReadyForTest = true;
+
+		public static bool IsReady(string placementId) { return ReadyForTest; }
 
 		public static void Show(string placementId, ShowOptions options)
 		{
