@@ -183,6 +183,8 @@ public class BackgroundSprites : MonoBehaviour {
 			for(int i=0; i<patternTransforms.Count; i++) {
 				// This is the offset from the centre copy. With 5 copies, j runs from -2 to 2.
 				int j = i-(int)(patternTransforms.Count*0.5f);
+				// Only the copy named below as the hole keeps that name.
+				patternTransforms[i].name = "Pattern";
 
 				if(type == Type.bg && theme > Theme.lava) {
 					patternTransforms[i].localPosition = Vector2.zero;

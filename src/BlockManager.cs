@@ -83,7 +83,7 @@ public class BlockManager : ObjectBase {
 		//첫번째 줄
 		if(lastBlockCount <= 4){
 				
-			for(int i=0 ; i<7 ; i++){
+			for(int i=0 ; i<10 ; i++){
 
 				//스폰용 블럭이 있던 줄(가운데 줄)은 제외
 				if(i != 0){
@@ -271,7 +271,7 @@ public class BlockManager : ObjectBase {
 				dir *= -1f;
 			}
 
-			// The tutorial always fills rows up to 9, regardless of vert.
+			// The tutorial always fills rows up to 9, regardless of vert, as the first start does.
 			for(int i=startLine; i<10 ; i++) {
 				
 				for(int j=0 ; j<7 ; j++){

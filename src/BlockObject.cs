@@ -114,6 +114,7 @@ public class BlockObject : ObjectBase
             hurdle.cachedSpriteRenderer.enabled = false;
             cachedSpriteRenderer.enabled = true;
             cachedCollider2D.enabled = false;
+            cachedTransform.localScale = new Vector2(1, 1);
         }
 
         // totalEnergy records the starting energy; Break compares the remaining energy against it

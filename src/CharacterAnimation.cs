@@ -105,6 +105,9 @@ public class CharacterAnimation : MonoBehaviour {
     {
         isPlay = true;
         currentAnim = 0;
+        // Any other animation ends the sleep effect; Sleep starts it again below.
+        isSleep = false;
+        sleepEffect.cachedSpriteRenderer.sprite = null;
 
         if (GameManager.unlockedStages[2] == true) //군화
         {

@@ -449,13 +449,12 @@ public class CharacterManager : ObjectBase
                     continue;
 
                 case (int)GameCenterManager.AchievementName.Stamina10:
-                    // Stamina10 is tested against power and Power10 against stamina, as written.
-                    if (characters[0].info.power >= 10f && characters[1].info.power >= 10f && characters[2].info.power >= 10f)
+                    if (characters[0].info.stamina >= 10f && characters[1].info.stamina >= 10f && characters[2].info.stamina >= 10f)
                         GameCenterManager.Increment(GameCenterManager.AchievementName.Stamina10, 1);
                     continue;
 
                 case (int)GameCenterManager.AchievementName.Power10:
-                    if (characters[0].info.stamina >= 10f && characters[1].info.stamina >= 10f && characters[2].info.stamina >= 10f)
+                    if (characters[0].info.power >= 10f && characters[1].info.power >= 10f && characters[2].info.power >= 10f)
                         GameCenterManager.Increment(GameCenterManager.AchievementName.Power10, 1);
                     continue;
 

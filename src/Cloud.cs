@@ -50,7 +50,7 @@ public class Cloud : ObjectBase
 		float targetXPos = 0;
 		// non stage cloud
 		if (!isStageCloud)
-			targetXPos = Random.Range(-6, -7);
+			targetXPos = Random.Range(-6f, -7f);
 		// stage cloud
 		else
 			targetXPos = Random.Range(cachedTransform.localPosition.x - 2.5f, cachedTransform.localPosition.x + 2.5f);

@@ -59,6 +59,8 @@ public class CoinManager : ObjectBase
 		for (int i = 0; i < count; i++)
 		{
 			CoinObject coin = GetCoin();				
+			coin.SetState(ObjectState.Active);
+			coin.DefaultSetting();
 			coin.cachedTransform.localPosition = new Vector3(pos.x, pos.y, 0);
 			coin.faceValue = faceValue;
 			coin.isBonusCoin = stageBonusCoin;

@@ -62,8 +62,8 @@ public class CrystalBonus : ObjectBase
 
 	/// <summary>
 	/// Crystal bonus: one effect per crystal, 0.15 s apart. Gold bonus: always 10 effects, each
-	/// carrying goldCount/10 by integer division, so 25 gold pays 2 per effect and the remainder of
-	/// 5 is never paid.
+	/// carrying goldCount/10 by integer division and the last also the remainder, so 25 gold pays 2
+	/// per effect and 7 on the last.
 	/// </summary>
 	IEnumerator spawnUpdate()
 	{
@@ -81,7 +81,7 @@ public class CrystalBonus : ObjectBase
 		{
 			if (m_isCrystalBonus == false)
             {
-				ObjectPool.Spawn("@GoldEffect", new Vector2(-0.0279f, -0.0536f), cachedTransform).GetComponent<GoldEffect>().setGoldEffect(m_goldCount / 10, 5);
+				ObjectPool.Spawn("@GoldEffect", new Vector2(-0.0279f, -0.0536f), cachedTransform).GetComponent<GoldEffect>().setGoldEffect(m_goldCount / 10 + (i == 9 ? m_goldCount % 10 : 0), 5);
 				yield return new WaitForSeconds(0.05f);
 			}
 		}

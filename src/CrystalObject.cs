@@ -151,6 +151,9 @@ public class CrystalObject : ObjectBase
         {
             rndPosX = Util.RandFloat(-0.3f, 0.3f);
             spawnCurve = CoinManager.Instance.coinSpawnCurve;
+            // A reused crystal starts its arc and its flight from the beginning.
+            m_deltaTime = 0;
+            m_deltaTimeForGetCrystal = 0;
 
             isMove = true;
             isRotate = true;

@@ -165,8 +165,7 @@ public class EffectManager : ObjectBase
 				break;
 			}
 		}
-		// Damage texts are reused round robin. When the index reaches the end, that call shows no
-		// number and only wraps back to 0.
+		// Damage texts are reused round robin, back to 0 after the last.
 		if (currentTextCount != damage.Length)
 		{
 			damage[currentTextCount].gameObject.SetActive(true);
@@ -176,7 +175,7 @@ public class EffectManager : ObjectBase
 			// Power is truncated toward zero, so 12.9 shows as "- 12".
 			damage[currentTextCount].text = "- " + (int)power;
 			damage[currentTextCount].animation.Play();
-			currentTextCount++;
+			currentTextCount = (currentTextCount + 1) % damage.Length;
 		}
 
 		else

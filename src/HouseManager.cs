@@ -29,18 +29,19 @@ public class HouseManager : ObjectBase
         m_currentStage = stage;
         m_currentFloor = floor;
 
-        // Stage 1 reset only acts when a house already exists; a fresh house at floor 0 is made
-        // and the floor reset.
+        // Stage 1 reset hides the house shown, if any; a fresh house at floor 0 is made and the
+        // floor reset.
         if (stage == 1 && isReset == true)
         {
                 if (currentHouse != null)
                 {
                     currentHouse.cachedGameObject.SetActive(false);
-                    houseInstance[stage - 1] = Instantiate(housePrefabs[stage - 1], houseSite.position, Quaternion.identity) as HouseObject;
-                    currentHouse = houseInstance[stage - 1];
-                    BuildFloor(0);
-                    GameManager.Instance.SetFloor(0);
                 }
+                if (houseInstance[stage - 1] != null) Destroy(houseInstance[stage - 1].cachedGameObject);
+                houseInstance[stage - 1] = Instantiate(housePrefabs[stage - 1], houseSite.position, Quaternion.identity) as HouseObject;
+                currentHouse = houseInstance[stage - 1];
+                BuildFloor(0);
+                GameManager.Instance.SetFloor(0);
         }
         else
         {
@@ -48,9 +49,10 @@ public class HouseManager : ObjectBase
             {
                 currentHouse.cachedGameObject.SetActive(false);
                 // Floor 0 means a new build, so a fresh instance replaces any kept one for this
-                // stage.
+                // stage, which is destroyed.
                 if (m_currentFloor == 0)
                 {
+                    if (houseInstance[stage - 1] != null) Destroy(houseInstance[stage - 1].cachedGameObject);
                     houseInstance[stage - 1] = Instantiate(housePrefabs[stage - 1], houseSite.position, Quaternion.identity) as HouseObject;
                     currentHouse = houseInstance[stage - 1];
                 }
@@ -74,8 +76,7 @@ public class HouseManager : ObjectBase
             BuildFloor(m_currentFloor);
         }
 
-        // Runs in every branch; if the stage 1 reset found no currentHouse this still needs one to
-        // exist.
+        // Runs in every branch; each one leaves a currentHouse.
         currentHouse.transform.parent = houseSite;
     }
 

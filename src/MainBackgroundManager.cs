@@ -9,7 +9,7 @@ public class MainBackgroundManager : MonoBehaviour
 	/// <summary>
 	/// Null until the first push, so the first Update always applies CurrentTheme to the children.
 	/// </summary>
-	static BackgroundSprites.Theme? m_appliedTheme;
+	BackgroundSprites.Theme? m_appliedTheme;
 
 	void Awake()
 	{

@@ -69,7 +69,7 @@ public class SpriteAnimation : MonoBehaviour
 			// after the first wait.
 			if (imageIndex >= animationSprite.Length)
 			{
-				if (curAnimationInformation.loop)
+				if (curAnimationInformation.loop && animationSprite.Length > 0)
 				{
 					imageIndex = 0;
 				}

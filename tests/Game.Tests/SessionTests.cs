@@ -77,7 +77,7 @@ namespace Game.Tests
 		[Fact]
 		public void J3_BackKeyClosesTheTopPopup_CreditsBeforeSettings()
 		{
-			StartReturning();
+			StartReturning(() => GameManager.gold = 5); // an upgrade within reach: closing the upgrades rolls no gold tip
 			IngameUIManager ui = IngameUIManager.Instance;
 			var popups = new Tuple<string, Func<bool>>[]
 			{
@@ -135,6 +135,7 @@ namespace Game.Tests
 			Play("wait 3", "tap UIButtonForGameStart", "wait 3", "tap UIButtonForSkipStory1", "wait 1", "tap UIButtonForStartDig");
 			Tutorial t = Tutorial.Instance;
 			Assert.Equal(GameManager.PlayType.Dig, GameManager.Instance.currentPlayType);
+			Assert.Equal(67, BlockManager.Instance.currentBlockList.Count); // ten rows of 7, less the 3 the team stands on
 
 			// The first broken block holds the diggers until coins are taken.
 			WaitUntil(() => Listed("open").Contains("coinInfo"), 10, "the coin panel");
