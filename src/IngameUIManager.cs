@@ -999,7 +999,7 @@ public class IngameUIManager : MonoBehaviour
         // When the cheapest option is already the one on the button, the next cheapest is offered.
         if (current == quickId)
         {
-            current = quickId = quickInfos[1].id;
+            current = quickInfos[1].id;
         }
         else
         {
