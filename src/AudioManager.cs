@@ -166,26 +166,26 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void StopSFX(SFXType type) {
-		int sfxTypes = (int)type;
-		if(sfxObjectList[sfxTypes] != null) {
-			sfxObjectList[sfxTypes].Stop();
+		int index = (int)type;
+		if(sfxObjectList[index] != null) {
+			sfxObjectList[index].Stop();
 		}
 	}
 		
 	public void PlaySFX(SFXType type, bool force = true) {
-		int sfxTypes = (int)type;
-		if(sfxObjectList[sfxTypes] != null) {
+		int index = (int)type;
+		if(sfxObjectList[index] != null) {
 			// With force false, a clip that is still playing is not restarted.
-			if(!force && sfxObjectList[sfxTypes].IsPlaying)
+			if(!force && sfxObjectList[index].IsPlaying)
 			{
 				return;
 			}
 
-			sfxObjectList[sfxTypes].Play();
+			sfxObjectList[index].Play();
 		}
 	}
 
-	public void decreaseBGM(float targetVolume)
+	public void fadeBGM(float targetVolume)
 	{
 		// The running fade is stopped first so two fades never fight over the volume. The string
 		// overloads are used because StopCoroutine(string) stops only coroutines started by name.

@@ -58,19 +58,19 @@ public class AudioObject : MonoBehaviour {
 	}
 
 
-	public AudioObject Play(AudioClip clip, bool loop, float volume, float pitch, bool OnAwake) {
-		Set(clip, loop, volume, pitch, OnAwake);
+	public AudioObject Play(AudioClip clip, bool loop, float volume, float pitch, bool playOnAwake) {
+		Set(clip, loop, volume, pitch, playOnAwake);
 		source.priority = 0;
 		Play();
 		return this;
 	}
 
-	public AudioObject Set(AudioClip clip, bool loop, float volume, float pitch, bool OnAwake) {
+	public AudioObject Set(AudioClip clip, bool loop, float volume, float pitch, bool playOnAwake) {
 		source.clip = clip;
 		source.loop = loop;
 		source.volume = volume;
 		source.pitch = pitch;
-		source.playOnAwake = OnAwake;
+		source.playOnAwake = playOnAwake;
 		return this;
 	}
 	

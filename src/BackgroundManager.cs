@@ -18,20 +18,20 @@ public class BackgroundManager : MonoBehaviour {
 	/// <summary>
 	/// Static, so one assignment reaches every BackgroundManager on its next Update.
 	/// </summary>
-	private static BackgroundSprites.Theme CurrentTheme;
-	public static BackgroundSprites.Theme CurrentTheme1 {
-		get { return CurrentTheme; }
-		set { CurrentTheme = value; }
+	private static BackgroundSprites.Theme m_currentTheme;
+	public static BackgroundSprites.Theme CurrentTheme {
+		get { return m_currentTheme; }
+		set { m_currentTheme = value; }
 	}
 	
 
 	void Update () {
-		if (m_appliedTheme != CurrentTheme1) 
+		if (m_appliedTheme != CurrentTheme) 
 		{
-			m_appliedTheme = CurrentTheme1;
+			m_appliedTheme = CurrentTheme;
 			for (int i = 0; i < backgroundChilds.Length; i++) 
 			{
-				backgroundChilds[i].theme = CurrentTheme1;
+				backgroundChilds[i].theme = CurrentTheme;
 			}
 		}
 	}

@@ -951,7 +951,7 @@ public class IngameUIManager : MonoBehaviour
     /// </summary>
     public void SetQuickButton()
     {
-        int disableBlockLayer = 0;
+        int unaffordableCount = 0;
 
         // Resets the id/price table before the prices are copied in. The sort below needs ids that
         // still point at the original option indexes.
@@ -965,7 +965,7 @@ public class IngameUIManager : MonoBehaviour
         // below are hard-coded to indexes 0 to 5.
         for (int i = 0; i < upgradeOptions.Length; i++)
         {
-            upgradeOptions[i].price = upgradeOptions[i].SetPrice(upgradeOptions[i].characterType, upgradeOptions[i].propertyType);
+            upgradeOptions[i].price = upgradeOptions[i].GetPrice(upgradeOptions[i].characterType, upgradeOptions[i].propertyType);
             quickInfos[i].price = upgradeOptions[i].price;
         }
 
@@ -990,7 +990,7 @@ public class IngameUIManager : MonoBehaviour
         {
             if (upgradeOptions[i].price > GameManager.gold)
             {
-                disableBlockLayer++;
+                unaffordableCount++;
             }
         }
 
@@ -1054,7 +1054,7 @@ public class IngameUIManager : MonoBehaviour
         // When nothing is affordable, the button is masked and a price is computed for the
         // following slot as level^2.5 * 5. For example, a level 2 stat gives 2^2.5 * 5, which is
         // about 28.3 and truncates to 28.
-        if (disableBlockLayer == 6)
+        if (unaffordableCount == 6)
         {
             DisableQuickButton();
             int calcPrice = 0;
@@ -1084,14 +1084,12 @@ public class IngameUIManager : MonoBehaviour
             // Shrinks the font as the price text gets longer. For example, text of length 5 gives
             // size 20, and length 9 gives size 16.
             quickPriceText.fontSize = 18 + (7 - quickPriceText.text.Length);
-            disableBlockLayer = 0;
         }
         else
         {
             if (isQuickDisabled)
             {
                 DisableQuickButton();
-                disableBlockLayer = 0;
             }
         }
 
@@ -1210,10 +1208,9 @@ public class IngameUIManager : MonoBehaviour
         // mapText holds two labels per stage: index i and index i + maxStages get the same text.
         for (i = 0; i < GameManager.maxStages; i++)
         {
-            TextMesh str = mapText[i];
             string dialog = "Stage" + (i + 1) + "\n" + I18NTexts.Get("STAGE_NAME_" + (i + 1));
             mapText[i + GameManager.maxStages].text = dialog;
-            str.text = dialog;
+            mapText[i].text = dialog;
         }
 
         // Cancels a map dialog left over from a previous opening, so it does not show up when the
@@ -1573,7 +1570,7 @@ public class IngameUIManager : MonoBehaviour
             yield return new WaitForSeconds(1f);
             UIHouseMenu.Instance.SetDisableBlock();
 
-            AudioManager.Instance.decreaseBGM(0.7f);
+            AudioManager.Instance.fadeBGM(0.7f);
             for (int i = 0; i < ballons.Length; i++)
             {
                 ballons[i].SetActive(true);
@@ -1712,7 +1709,7 @@ public class IngameUIManager : MonoBehaviour
 			
         }
 		
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         m_CharacterInstance.transform.localPosition = new Vector3(0f, -3.8f, 0f);
         m_CharacterInstance.characters[left].transform.localPosition = new Vector3(-0.6f, 4.25f, 0f);
         m_CharacterInstance.characters[left].transform.eulerAngles = new Vector3(0f, 0f, 12f);
@@ -1745,7 +1742,7 @@ public class IngameUIManager : MonoBehaviour
     /// </summary>
     IEnumerator StageUnlocked(int unlockedStage)
     {
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         GameManager.unlockedStages[unlockedStage - 2] = true;
         GameManager.unlockedStage = unlockedStage - 1;
         SetStageMenuDisableBlock();
@@ -1877,7 +1874,7 @@ public class IngameUIManager : MonoBehaviour
             m_CharacterInstance.characters[i].gameObject.SetActive(false);
         }
         HideItem();
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         AudioManager.Instance.PlaySFX(AudioManager.SFXType.BuildComplete);
 
         for (int i = 0; i < 3; i++)
@@ -1910,7 +1907,7 @@ public class IngameUIManager : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        AudioManager.Instance.decreaseBGM(0.7f);
+        AudioManager.Instance.fadeBGM(0.7f);
 
         for (int i = 0; i < 3; i++)
         {
@@ -2051,12 +2048,12 @@ public class IngameUIManager : MonoBehaviour
         // Play next music
         AudioManager.Instance.ingameBgmObject.Set(AudioManager.Instance.endingBgm, true, 0.1f, 1.0f, true).SetPriority(0);
         AudioManager.Instance.Play(true);
-        AudioManager.Instance.decreaseBGM(0.7f);
+        AudioManager.Instance.fadeBGM(0.7f);
         endingObject.SetActive(true);
 
         yield return new WaitForSeconds(15f);
         endingObject.GetComponent<SpriteFade>().playFade(false);
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         yield return new WaitForSeconds(3f);
         Application.LoadLevel(0);
     }
@@ -2137,7 +2134,7 @@ public class IngameUIManager : MonoBehaviour
         princess.animation.Play("PrincessRise");
         yield return new WaitForSeconds(1f);
         HideItem();
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         AudioManager.Instance.PlaySFX(AudioManager.SFXType.BuildComplete);
         princess.animation.Stop();
         Princess.Instance.Smile();
@@ -2183,7 +2180,7 @@ public class IngameUIManager : MonoBehaviour
             m_CharacterInstance.characters[i].gameObject.SetActive(false);
         }
 
-        AudioManager.Instance.decreaseBGM(0.1f);
+        AudioManager.Instance.fadeBGM(0.1f);
         AudioManager.Instance.PlaySFX(AudioManager.SFXType.BuildComplete);
         HideItem();
 
@@ -2657,10 +2654,10 @@ public class IngameUIManager : MonoBehaviour
     }
 
 	/// <summary>
-	/// isPushReward selects the reward: 0 gives coins with the ad thanks text, 1 gives coins with
+	/// rewardType selects the reward: 0 gives coins with the ad thanks text, 1 gives coins with
 	/// the offer text, and 2 gives crystals. Other values show the thanks panel but grant nothing.
 	/// </summary>
-	public void RewardOfferwallCoin(int count, int isPushReward = 0)
+	public void RewardOfferwallCoin(int count, int rewardType = 0)
 	{
         if (Instance.isShop)
         {
@@ -2673,10 +2670,10 @@ public class IngameUIManager : MonoBehaviour
         }
 		isReward = true;
 		GameManager.Instance.currentPlayType = GameManager.PlayType.UI;
-		StartCoroutine(_RewardOfferwallCoin(count, isPushReward));
+		StartCoroutine(_RewardOfferwallCoin(count, rewardType));
 	}
 
-	IEnumerator _RewardOfferwallCoin(int count, int isPushReward)
+	IEnumerator _RewardOfferwallCoin(int count, int rewardType)
     {
         // Closes at most one open popup, in the same order as the back key.
         if (m_GameManager.currentPlayType == GameManager.PlayType.UI)
@@ -2756,7 +2753,7 @@ public class IngameUIManager : MonoBehaviour
         thanksRewardCoinText.text = count.ToString();
         thanksAdsText.SetActive(true);
         thanksAdsText.animation.Play("OpenRewardAds");
-        switch (isPushReward)
+        switch (rewardType)
         {
             case 0:
                 rewardCoin.SetActive(true);

@@ -24,7 +24,7 @@ public class StageMenuScroll : ObjectBase {
         }
         for (int i = 0; i < 11; i++)
         {
-            ObjectPool.Spawn("@StageScrollCloud", new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y)), contentTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme1);
+            ObjectPool.Spawn("@StageScrollCloud", new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y)), contentTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme);
         }
         StartCoroutine("cloudSpawnUpdate");
         StartCoroutine("scrollUpdate");
@@ -45,7 +45,7 @@ public class StageMenuScroll : ObjectBase {
             {
                 spawnTimer = 0f;
                 spawnRandomTime = Random.Range(1f, 1.5f);
-                ObjectPool.Spawn("@StageScrollCloud", new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y)), contentTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme1);
+                ObjectPool.Spawn("@StageScrollCloud", new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y)), contentTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme);
 
             }
             yield return null;

@@ -146,7 +146,7 @@ public class ThemeManager : ObjectBase {
     void OnEnable()
     {
         // Stage 1 maps to theme 0.
-        BackgroundManager.CurrentTheme1 = (BackgroundSprites.Theme)(GameManager.stage - 1);
+        BackgroundManager.CurrentTheme = (BackgroundSprites.Theme)(GameManager.stage - 1);
     }
     /// <summary>
     /// Rebuilds the scene for the current stage. SunSprite needs an entry at stage - 1, otherwise
@@ -155,7 +155,7 @@ public class ThemeManager : ObjectBase {
     public void Set()
     {
         int theme = GameManager.stage - 1;
-        BackgroundManager.CurrentTheme1 = (BackgroundSprites.Theme)(GameManager.stage - 1);
+        BackgroundManager.CurrentTheme = (BackgroundSprites.Theme)theme;
        
         // Stops any earlier cloudUpdate so that only one spawn loop runs per stage.
         StopAllCoroutines();
@@ -164,10 +164,10 @@ public class ThemeManager : ObjectBase {
 
         ObjectPool.Clear("@Cloud");
         ObjectPool.Clear("@BonusCoinEffect");
-        AudioManager.Instance.decreaseBGM(0.7f);
+        AudioManager.Instance.fadeBGM(0.7f);
         
         // The lava theme and low-end devices get no background clouds.
-        if (BackgroundManager.CurrentTheme1 != BackgroundSprites.Theme.lava && GameManager.Instance.isLowEndDevice == false)
+        if (BackgroundManager.CurrentTheme != BackgroundSprites.Theme.lava && GameManager.Instance.isLowEndDevice == false)
         {
             StartCoroutine("cloudUpdate");
         }
@@ -180,15 +180,15 @@ public class ThemeManager : ObjectBase {
     /// </summary>
     IEnumerator cloudUpdate()
     {
-        float spawnTimer = 0f;
+        float spawnDelay = 0f;
 
-        ObjectPool.Spawn("@Cloud", new Vector2(Random.Range(3.5f, 6.5f), Random.Range(1f, 3.72f)), backgroundTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme1);
+        ObjectPool.Spawn("@Cloud", new Vector2(Random.Range(3.5f, 6.5f), Random.Range(1f, 3.72f)), backgroundTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme);
 
         while (true)
         {
-            spawnTimer = Random.Range(6, 10);
-            yield return new WaitForSeconds(spawnTimer);
-            ObjectPool.Spawn("@Cloud", new Vector2(Random.Range(3.5f, 6.5f), Random.Range(1f, 3.72f)), backgroundTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme1);
+            spawnDelay = Random.Range(6, 10);
+            yield return new WaitForSeconds(spawnDelay);
+            ObjectPool.Spawn("@Cloud", new Vector2(Random.Range(3.5f, 6.5f), Random.Range(1f, 3.72f)), backgroundTransform).GetComponent<Cloud>().setCloud((int)BackgroundManager.CurrentTheme);
         }
     }
 }

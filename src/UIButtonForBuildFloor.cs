@@ -25,7 +25,7 @@ public class UIButtonForBuildFloor : UIButton
 					m_price = GameManager.nextFloorPrice;
 					if (GameManager.gold >= m_price) {
 						AudioManager.Instance.PlaySFX (AudioManager.SFXType.BuildHouse, true);
-						AudioManager.Instance.decreaseBGM (0.1f);
+						AudioManager.Instance.fadeBGM (0.1f);
 						// Switched to Build before gold changes, so no other UI button acts during
 						// the build.
 						GameManager.Instance.currentPlayType = GameManager.PlayType.Build;
@@ -39,7 +39,6 @@ public class UIButtonForBuildFloor : UIButton
 						
 						IngameUIManager.Instance.StartBuildFloor(m_nextFloor);
 						IngameUIManager.Instance.SetQuickButton();
-					} else {
 					}
 				}
 			}

@@ -13,7 +13,7 @@ public class UIButtonForUpgradeOption : UIButton
     /// <summary>
     /// Set after one tutorial upgrade so this button cannot take the tutorial step again.
     /// </summary>
-    bool isDuringUpgradeTutorial = false;
+    bool isTutorialUpgradeDone = false;
 
     public Animation levelAnimation;
     public Animation auraAnimation;
@@ -28,9 +28,9 @@ public class UIButtonForUpgradeOption : UIButton
             {
                 // In the tutorial, only the button whose number equals upgradePointerCount works,
                 // and only once.
-                if (Tutorial.Instance.isPlay && Tutorial.Instance.isFirstUpgradeInfoClosed && !Tutorial.Instance.isFirstAllUpgraded && !isDuringUpgradeTutorial && number == Tutorial.Instance.upgradePointerCount)
+                if (Tutorial.Instance.isPlay && Tutorial.Instance.isFirstUpgradeInfoClosed && !Tutorial.Instance.isFirstAllUpgraded && !isTutorialUpgradeDone && number == Tutorial.Instance.upgradePointerCount)
                 {
-                    price = SetPrice(characterType, propertyType);
+                    price = GetPrice(characterType, propertyType);
                     if (GameManager.gold >= price)
                     {
                         auraAnimation.Stop();
@@ -70,7 +70,7 @@ public class UIButtonForUpgradeOption : UIButton
 
                         }
                         pointer.gameObject.SetActive(false);
-                        isDuringUpgradeTutorial = true;
+                        isTutorialUpgradeDone = true;
                         IngameUIManager.Instance.SetQuickButton();
                     }
                 }
@@ -78,7 +78,7 @@ public class UIButtonForUpgradeOption : UIButton
                 // as often as gold allows.
                 if (!Tutorial.Instance.isPlay)
                 {
-                    price = SetPrice(characterType, propertyType);
+                    price = GetPrice(characterType, propertyType);
                     if (GameManager.gold >= price)
                     {
                         auraAnimation.Stop();
@@ -113,7 +113,7 @@ public class UIButtonForUpgradeOption : UIButton
     /// The price is 5 × level^2.5 of the property, truncated. Example: level 4 costs 5 × 32 = 160.
     /// It indexes with the characterType field, not charType; any other propType gives 0.
     /// </summary>
-    public int SetPrice(int charType, int propType)
+    public int GetPrice(int charType, int propType)
     {
         int result = 0;
         switch (propType)

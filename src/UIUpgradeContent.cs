@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// One miner's row in the upgrade menu. The miner is the character at this row's index in
-/// IngameUIManager.upgradeContents, and the prices are those of UIButtonForUpgradeOption.SetPrice:
+/// IngameUIManager.upgradeContents, and the prices are those of UIButtonForUpgradeOption.GetPrice:
 /// 5 × level^2.5, truncated.
 /// </summary>
 public class UIUpgradeContent : MonoBehaviour
