@@ -55,12 +55,12 @@ public class BackBlockManager : ObjectBase {
 		{
 			for(int i = 0; i < 7; ++i)
 			{
-				var groundObject = GetGroundBlock();
-				groundObject.SetState(ObjectState.Active);
-				groundObject.SetPosition(new Vector3(blockStartX + i * marginX, blockStartY - j * marginY, 0));
-				groundObject.cachedTransform.localScale =  new Vector2(1.0f, 0.76f);
-				groundObject.cachedSpriteRenderer.sortingOrder = -2;
-				groundObject.SetBackground((int)GameManager.stage);
+				var backBlock = GetBackBlock();
+				backBlock.SetState(ObjectState.Active);
+				backBlock.SetPosition(new Vector3(blockStartX + i * marginX, blockStartY - j * marginY, 0));
+				backBlock.cachedTransform.localScale =  new Vector2(1.0f, 0.76f);
+				backBlock.cachedSpriteRenderer.sortingOrder = -2;
+				backBlock.SetBackground(GameManager.stage);
 			
 			}
 
@@ -68,7 +68,7 @@ public class BackBlockManager : ObjectBase {
 			// draws it above the blocks at -2.
 			if(j == 0)
 			{
-				var shadow = GetGroundBlock();
+				var shadow = GetBackBlock();
 				shadow.SetState(ObjectState.Active);
 				shadow.SetPosition(new Vector3(0, -5.54f, 0));
 				shadow.cachedTransform.localScale =  new Vector2(72.1f, 0.76f);
@@ -88,12 +88,12 @@ public class BackBlockManager : ObjectBase {
 	{
 		for(int i = 0; i < 7; ++i)
 		{
-			var groundObject = GetGroundBlock();
-			groundObject.SetState(ObjectState.Active);
-			groundObject.SetPosition(new Vector3(blockStartX + i * marginX, blockStartY - currentVert * marginY, 0));
-			groundObject.cachedTransform.localScale =  new Vector2(1.0f, 0.76f);
-			groundObject.cachedSpriteRenderer.sortingOrder = -2;
-			groundObject.SetBackground((int)GameManager.stage);
+			var backBlock = GetBackBlock();
+			backBlock.SetState(ObjectState.Active);
+			backBlock.SetPosition(new Vector3(blockStartX + i * marginX, blockStartY - currentVert * marginY, 0));
+			backBlock.cachedTransform.localScale =  new Vector2(1.0f, 0.76f);
+			backBlock.cachedSpriteRenderer.sortingOrder = -2;
+			backBlock.SetBackground(GameManager.stage);
 
 		}
 
@@ -106,7 +106,7 @@ public class BackBlockManager : ObjectBase {
 	/// Returns the first inactive block. When none is free the pool grows, and grown blocks are
 	/// never removed.
 	/// </summary>
-	public BackgroundObject GetGroundBlock()
+	public BackgroundObject GetBackBlock()
 	{
 		BackgroundObject target = null;
 		for(int i = 0; i < backObjects.Count; ++i)

@@ -67,7 +67,7 @@ public class BackgroundObject : ObjectBase {
 	{
 		// Right-side sprites start halfway through SideBlock. With 10 sprites, stage 1 uses index
 		// 5. The Max call guards only the low end.
-		int sprite = Mathf.Max(0, (ThemeManager.Instance.SideBlock.Length / 2) - 1 + stage);
-		cachedSpriteRenderer.sprite = ThemeManager.Instance.SideBlock[sprite];
+		int spriteIndex = Mathf.Max(0, (ThemeManager.Instance.SideBlock.Length / 2) - 1 + stage);
+		cachedSpriteRenderer.sprite = ThemeManager.Instance.SideBlock[spriteIndex];
 	}
 }

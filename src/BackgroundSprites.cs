@@ -71,10 +71,10 @@ public class BackgroundSprites : MonoBehaviour {
 
 			m_width = Screen.width;
 
-			int layer = 0;
+			int sortingOrder = 0;
 			switch(type) {
 			case(Type.sky):
-				layer = -5;
+				sortingOrder = -5;
 				switch(theme) {
 				case(Theme.forest):
 				case(Theme.desert):
@@ -96,7 +96,7 @@ public class BackgroundSprites : MonoBehaviour {
 				}
 				break;
 			case(Type.bg):
-				layer = -2;
+				sortingOrder = -2;
 				switch(theme) {
 				case(Theme.ice):
 					patternSize = 0.3f;
@@ -128,13 +128,13 @@ public class BackgroundSprites : MonoBehaviour {
 				case(Theme.desert):
 				case(Theme.ice):
 				case(Theme.lava):
-					layer = 6;
+					sortingOrder = 6;
 					patternSize = 0.05f;
 					objectWidth = 0.88f;
 					imageScale = 1f;
 					break;
 				default:
-					layer = 6;
+					sortingOrder = 6;
 					patternSize = 0.04f;
 					objectWidth = 0.62f;
 					imageScale = 1f;
@@ -195,7 +195,7 @@ public class BackgroundSprites : MonoBehaviour {
 				} else {
 					patternTransforms[i].localPosition = Vector3.right*objectWidth*(float)j;
 					if(j==2  && type == Type.ground) {
-						patternSpriteRenderers[i].sprite = sprites[33 + (int)theme];
+						patternSpriteRenderers[i].sprite = sprites[(int)Type.hole*(int)Theme.Max+(int)theme];
 						patternTransforms[i].localScale = new Vector3(imageScale, 0.97f, 1f);
 					} else {
 						patternSpriteRenderers[i].sprite = sprites[(int)(type)*(int)Theme.Max+(int)theme];
@@ -214,7 +214,7 @@ public class BackgroundSprites : MonoBehaviour {
 						break;
 					case(Type.ground):
 						if(j == 3 && !isMainBackground) {
-							patternSpriteRenderers[i].sprite = sprites[33 + (int)theme];
+							patternSpriteRenderers[i].sprite = sprites[(int)Type.hole*(int)Theme.Max+(int)theme];
 							patternTransforms[i].localScale = new Vector3(imageScale, 0.97f, 1f);
 							// The name is what marks this copy as the hole when the sorting orders
 							// are set below.
@@ -234,7 +234,7 @@ public class BackgroundSprites : MonoBehaviour {
 					switch(type) {
 					case(Type.ground):
 						if(j==2 && type == Type.ground && !isMainBackground) {
-							patternSpriteRenderers[i].sprite = sprites[33 + (int)theme];
+							patternSpriteRenderers[i].sprite = sprites[(int)Type.hole*(int)Theme.Max+(int)theme];
 							patternTransforms[i].localPosition += Vector3.up*0.18f;
 							patternTransforms[i].localScale = new Vector3(imageScale, 1f, 1f);
 							patternTransforms[i].name = "Hole";
@@ -252,7 +252,7 @@ public class BackgroundSprites : MonoBehaviour {
 
 				if(isMainBackground) {
 					patternSpriteRenderers[i].sortingLayerName = "Layer 6";
-					patternSpriteRenderers[i].sortingOrder = layer + 2;
+					patternSpriteRenderers[i].sortingOrder = sortingOrder + 2;
 
 					if(type == Type.ground) {
 						patternSpriteRenderers[i].sortingOrder = 7;
@@ -267,7 +267,7 @@ public class BackgroundSprites : MonoBehaviour {
 					} else {
 						patternSpriteRenderers[i].sortingLayerName = "Layer1";
 					}
-					patternSpriteRenderers[i].sortingOrder = layer;
+					patternSpriteRenderers[i].sortingOrder = sortingOrder;
 
 					if(type == Type.ground) {
 						patternSpriteRenderers[i].sortingOrder = 7;

@@ -53,10 +53,10 @@ public class BlockManager : ObjectBase {
 		// Prewarms 100 blocks parked at (999, 999, 999). GetBlock grows the pool past this when
 		// needed.
 		for(int i=1; i<=100 ; i++) {
-			GameObject text = Instantiate(blockGameObject, new Vector3(999f, 999f, 999f), Quaternion.identity) as GameObject;
-			text.name = "block" + i;
-			text.transform.parent = cachedTransform;
-			blockObjects.Add(text.GetComponent<BlockObject>());
+			GameObject obj = Instantiate(blockGameObject, new Vector3(999f, 999f, 999f), Quaternion.identity) as GameObject;
+			obj.name = "block" + i;
+			obj.transform.parent = cachedTransform;
+			blockObjects.Add(obj.GetComponent<BlockObject>());
 		}
 
 		// The next row appended by NextBlockLine sits just below the vert rows that SetBlock lays.
@@ -78,7 +78,7 @@ public class BlockManager : ObjectBase {
 
 		// This is the number of blocks to skip at the start of startLine; 12 gives 8 % 7 = 1. It
 		// is used only when lastBlockCount > 4.
-		int lastLine = (lastBlockCount -4) % 7;
+		int skipInStartLine = (lastBlockCount -4) % 7;
 
 		//첫번째 줄
 		if(lastBlockCount <= 4){
@@ -104,7 +104,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Wood, i + 1);
+								block.SetBlock(pos, BlockType.Wood, i + 1);
 								
 								currentBlockList.Add (block);
 
@@ -117,7 +117,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Mineral, i + 1);
+								block.SetBlock(pos, BlockType.Mineral, i + 1);
 								
 								currentBlockList.Add (block);
 
@@ -130,7 +130,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Hurdle, i + 1);
+								block.SetBlock(pos, BlockType.Hurdle, i + 1);
 								
 								currentBlockList.Add (block);
 
@@ -143,12 +143,10 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								int type = 0;
-								
 								// The upper bound comes from the BlockType count (5 - 3 = 2), so
 								// adding or reordering BlockType values changes which types can be
 								// drawn.
-								type = Util.Rand(0, BlockType.GetNames(typeof(BlockType)).Length-3);
+								int type = Util.Rand(0, BlockType.GetNames(typeof(BlockType)).Length-3);
 								
 								block.SetBlock(pos, (BlockType)type, i + 1);
 								
@@ -164,9 +162,7 @@ public class BlockManager : ObjectBase {
 							
 							Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 							
-							int type = 0;
-							
-							type = Util.Rand(0, BlockType.GetNames(typeof(BlockType)).Length-3);
+							int type = Util.Rand(0, BlockType.GetNames(typeof(BlockType)).Length-3);
 							
 							block.SetBlock(pos, (BlockType)type, i + 1);
 							
@@ -200,7 +196,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Earth, i + 1);
+								block.SetBlock(pos, BlockType.Earth, i + 1);
 								
 								currentBlockList.Add (block);
 							}
@@ -217,7 +213,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Earth, i + 1);
+								block.SetBlock(pos, BlockType.Earth, i + 1);
 								
 								currentBlockList.Add (block);
 							}
@@ -234,7 +230,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Earth, i + 1);
+								block.SetBlock(pos, BlockType.Earth, i + 1);
 								
 								currentBlockList.Add (block);
 							}
@@ -249,7 +245,7 @@ public class BlockManager : ObjectBase {
 								
 								Vector3 pos = new Vector3(dir * blockStartX + dir * j * marginX, blockStartY - i * marginY, 0f);
 								
-								block.SetBlock(pos, global::BlockManager.BlockType.Earth, i + 1);
+								block.SetBlock(pos, BlockType.Earth, i + 1);
 								
 								currentBlockList.Add (block);
 							}
@@ -295,7 +291,7 @@ public class BlockManager : ObjectBase {
 
 					} else {
 
-						if(j < lastLine){
+						if(j < skipInStartLine){
 							continue;
 						}
 						
@@ -426,14 +422,14 @@ public class BlockManager : ObjectBase {
 		
 		if(ret == null)
 		{
-			GameObject text = Instantiate(blockGameObject, new Vector3(999f, 999f, 999f), Quaternion.identity) as GameObject;
-			text.name = "new block";
-			text.transform.parent = cachedTransform;
+			GameObject obj = Instantiate(blockGameObject, new Vector3(999f, 999f, 999f), Quaternion.identity) as GameObject;
+			obj.name = "new block";
+			obj.transform.parent = cachedTransform;
 			
-			BlockObject obj_ = text.GetComponent<BlockObject>();
-			blockObjects.Add(obj_);
+			BlockObject newBlock = obj.GetComponent<BlockObject>();
+			blockObjects.Add(newBlock);
 
-			ret = obj_;
+			ret = newBlock;
 		}
 		
 		return ret;

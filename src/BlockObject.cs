@@ -175,12 +175,12 @@ public class BlockObject : ObjectBase
                 break;
         }
 		
-		bool isMS = false;
+		bool isBroken = false;
 		
         // A hurdle already cleared by HurdleBreak is removed on the next hit, whatever the power.
         if (currentType == BlockManager.BlockType.DeadHurdle)
         {
-            isMS = true;
+            isBroken = true;
             SetState(ObjectState.Inactive);
 
             // Removes the list's first entry, not this block specifically, so this relies on
@@ -205,7 +205,7 @@ public class BlockObject : ObjectBase
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.DestroySoil, true);
                     // A box drops when the roll is below magic/2 (integer division). With magic 1
                     // that threshold is 0, so with a non-negative roll no box can drop.
-                    if (rand < (int)(GameManager.magicNumberFromStage / 2))
+                    if (rand < GameManager.magicNumberFromStage / 2)
                     {
                         BonusManager.Instance.SetBonus(cachedTransform.position);
                     }
@@ -216,7 +216,7 @@ public class BlockObject : ObjectBase
                     break;
                 case BlockManager.BlockType.Wood:
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.DestroyWood, true);
-                    if (rand < (int)(GameManager.magicNumberFromStage / 2))
+                    if (rand < GameManager.magicNumberFromStage / 2)
                     {
                         BonusManager.Instance.SetBonus(cachedTransform.position);
                     }
@@ -227,7 +227,7 @@ public class BlockObject : ObjectBase
                     break;
                 case BlockManager.BlockType.Mineral:
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.DestroyRock, true);
-                    if (rand < (int)(GameManager.magicNumberFromStage / 2))
+                    if (rand < GameManager.magicNumberFromStage / 2)
                     {
                         BonusManager.Instance.SetBonus(cachedTransform.position);
                     }
@@ -246,7 +246,7 @@ public class BlockObject : ObjectBase
                                 break;
                             case BlockManager.HurdleType.Weak:
                                 AudioManager.Instance.PlaySFX(AudioManager.SFXType.DestroyMonster, true);
-                                if (rand < (int)(GameManager.magicNumberFromStage / 2))
+                                if (rand < GameManager.magicNumberFromStage / 2)
                                 {
                                     BonusManager.Instance.SetBonus(cachedTransform.position);
                                 }
@@ -278,7 +278,7 @@ public class BlockObject : ObjectBase
                             {
                                 BlockManager.Instance.currentBlockList.RemoveAt(0);
                             }
-                            isMS = true;
+                            isBroken = true;
                         }
 
                         break;
@@ -292,13 +292,13 @@ public class BlockObject : ObjectBase
                                 {
                                     BlockManager.Instance.currentBlockList.RemoveAt(0);
                                 }
-                                isMS = true;
+                                isBroken = true;
                             }
                             else
                             {
                                 // Without unlock 8 a Weak hurdle stays in place; it has to be
                                 // cleared through HurdleBreak instead.
-                                isMS = false;
+                                isBroken = false;
                             }
                         }
 
@@ -313,7 +313,7 @@ public class BlockObject : ObjectBase
                 {
                     BlockManager.Instance.currentBlockList.RemoveAt(0);
                 }
-                isMS = true;
+                isBroken = true;
 
             }
         }
@@ -335,34 +335,34 @@ public class BlockObject : ObjectBase
                 currentTextCount = 0;
             }
 			
-			var add = 0;
+			var crackIndex = 0;
 			
 			// At 20% energy or less the block uses sprite 2, at 70% or less sprite 1. For example,
 			// 3 out of 10 left gives 0.3, which selects sprite 1.
 			if(currentEnergy / totalEnergy <= 0.2f)
 			{
-				add = 2;
+				crackIndex = 2;
 			}
 			else if(currentEnergy / totalEnergy <= 0.7f)
 			{
-				add = 1;
+				crackIndex = 1;
 			}
 			
 			switch(currentType)
 			{
 				case BlockManager.BlockType.Earth:
-                    cachedSpriteRenderer.sprite = ThemeManager.Instance.soilBlock[GameManager.stage - 1][add];
+                    cachedSpriteRenderer.sprite = ThemeManager.Instance.soilBlock[GameManager.stage - 1][crackIndex];
 					break;
 				case BlockManager.BlockType.Wood:
-					cachedSpriteRenderer.sprite = ThemeManager.Instance.woodBlock[GameManager.stage - 1][add];
+					cachedSpriteRenderer.sprite = ThemeManager.Instance.woodBlock[GameManager.stage - 1][crackIndex];
 					break;
 				case BlockManager.BlockType.Mineral:
-					cachedSpriteRenderer.sprite = ThemeManager.Instance.mineralBlock[GameManager.stage - 1][add];
+					cachedSpriteRenderer.sprite = ThemeManager.Instance.mineralBlock[GameManager.stage - 1][crackIndex];
 					break;
 			}
         }
 
-        return isMS;
+        return isBroken;
     }
 
     public void HideText()
@@ -424,7 +424,7 @@ public class BlockObject : ObjectBase
                 var rand = Util.Rand(0, GameManager.unlockedStages[4] ? 70 : 100);
                 // Coins are magic²·level^1.1; magic 2 at level 3 gives (int)(4*3.35) = 13.
                 CoinManager.Instance.SetCoin(3, (int)(GameManager.magicNumberFromStage * GameManager.magicNumberFromStage * Mathf.Pow(level, 1.1f)), cachedTransform.position);
-                if (rand < (int)(GameManager.magicNumberFromStage / 2))
+                if (rand < GameManager.magicNumberFromStage / 2)
                 {
                     BonusManager.Instance.SetBonus(cachedTransform.position);
                 }

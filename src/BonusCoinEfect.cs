@@ -56,10 +56,7 @@ public class BonusCoinEfect : SpriteFade
         float alphaTimer = 0f;
         bool isAlphaOn = false;
         Vector2 position = m_cachedTransform.position;
-        // This local is never read; the flight loop moves by jumpSpeed directly each frame.
-        float speed = jumpSpeed  * 0.001f;
-
-        float targetWidth = position.x + Random.Range(-0.15f, 0.1f);
+        float targetX = position.x + Random.Range(-0.15f, 0.1f);
         float lifeTime = Random.Range(0.4f, 0.6f);
         
 		while(true)
@@ -68,7 +65,7 @@ public class BonusCoinEfect : SpriteFade
             // jumpSpeed is a per-frame step, not scaled by deltaTime, so the rise height depends
             // on frame rate; gravity then decays it into a fall.
             position.y += jumpSpeed;
-            position.x = Mathf.Lerp(position.x, targetWidth, Time.deltaTime * 3);
+            position.x = Mathf.Lerp(position.x, targetX, Time.deltaTime * 3);
 			jumpSpeed -= gravity * Time.deltaTime;
             m_cachedTransform.position = position;
 

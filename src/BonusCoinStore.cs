@@ -5,12 +5,12 @@ using UnityEngine;
 /// tutorial, and shrinks while pressed.
 /// </summary>
 public class BonusCoinStore : UIButton {
-    private Transform cachedCoinStoreObject;
+    private Transform cachedTransform;
 
     public GameObject goldEffect;
 
 	void Awake () {
-        cachedCoinStoreObject = transform;
+        cachedTransform = transform;
 
         // The gold effect is skipped on low-end devices.
         if (GameManager.Instance.isLowEndDevice == false)
@@ -27,13 +27,13 @@ public class BonusCoinStore : UIButton {
         {
             if (GameManager.Instance.currentPlayType == GameManager.PlayType.Home && press == true)
             {
-                cachedCoinStoreObject.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+                cachedTransform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
                 IngameUIManager.Instance.OpenSavingCoinPage();
             }
 
             if (press == false)
             {
-                cachedCoinStoreObject.localScale = Vector3.one;
+                cachedTransform.localScale = Vector3.one;
             }
         }
     }

@@ -45,7 +45,7 @@ public class CameraManager : ObjectBase
             case CameraState.DigStart:
                 {
                     // Offset inside the rig: y = 4.8 scaled by the curve, with z fixed at -10.
-                    Vector3 digStart = new Vector3(0, 4.8f * this.digStart.Evaluate(m_deltaTime), -10);
+                    Vector3 camOffset = new Vector3(0, 4.8f * this.digStart.Evaluate(m_deltaTime), -10);
 
                     if (m_deltaTime >= 1f)
                     {
@@ -58,12 +58,12 @@ public class CameraManager : ObjectBase
                         m_deltaTime += Time.deltaTime * startSpeed;
                     }
 
-                    mainCam.cachedTransform.localPosition = digStart;
+                    mainCam.cachedTransform.localPosition = camOffset;
                 }
                 break;
             case CameraState.DigStartOnRails:
                 {
-                    Vector3 digStart = new Vector3(0, 4.8f * this.digStart.Evaluate(m_deltaTime), -10);
+                    Vector3 camOffset = new Vector3(0, 4.8f * this.digStart.Evaluate(m_deltaTime), -10);
 
                     if (m_deltaTime >= 1f)
                     {
@@ -76,7 +76,7 @@ public class CameraManager : ObjectBase
                         m_deltaTime += Time.deltaTime * startSpeed;
                     }
 
-                    mainCam.cachedTransform.localPosition = digStart;
+                    mainCam.cachedTransform.localPosition = camOffset;
                 }
                 break;
             case CameraState.Wait:
@@ -102,10 +102,10 @@ public class CameraManager : ObjectBase
                 }
                 break;
             case CameraState.Digging:
-                Vector3 cameraPos = CharacterManager.Instance.cachedTransform.localPosition;
+                Vector3 characterPos = CharacterManager.Instance.cachedTransform.localPosition;
                 // The rig eases its y toward the character at a rate of deltaTime·2; x and z stay
                 // fixed.
-                cachedTransform.localPosition = Vector3.Lerp(cachedTransform.localPosition, new Vector3(pos.x, cameraPos.y, pos.z), Time.deltaTime * 2f);
+                cachedTransform.localPosition = Vector3.Lerp(cachedTransform.localPosition, new Vector3(pos.x, characterPos.y, pos.z), Time.deltaTime * 2f);
                 break;
         }
     }

@@ -84,10 +84,10 @@ public class Cloud : ObjectBase
 
 			// non stage cloud
 			if (!isStageCloud)
-				position = (Vector2)cachedTransform.position;
+				position = cachedTransform.position;
 			// stage cloud
 			else
-				position = (Vector2)cachedTransform.localPosition;
+				position = cachedTransform.localPosition;
 
 			// stage cloud
 			if (isStageCloud)

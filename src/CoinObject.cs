@@ -30,7 +30,6 @@ public class CoinObject : ObjectBase
     private UIHouseMenu m_uiHouseMenu;
     private UI2DTouchSensor m_Sensor;
 
-    private Vector3 upVector = new Vector3(0, 1, 0);
     private Vector3 coinBasePos;
     private Vector3 coinTargetPos;
     public bool isGet = false;
@@ -168,7 +167,7 @@ public class CoinObject : ObjectBase
 
         // Skipped while paused so the coin does not spin with timeScale at 0.
         if(Time.timeScale!=0)
-            coinImage.cachedTransform.Rotate(upVector * 4);
+            coinImage.cachedTransform.Rotate(Vector3.up * 4);
     }
 
     private void _UpdateSpawnCoin()

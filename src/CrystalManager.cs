@@ -46,26 +46,26 @@ public class CrystalManager : ObjectBase
 	/// </summary>
 	public CrystalObject GetCrystal()
 	{
-		CrystalObject outputCoin = null;
+		CrystalObject crystal = null;
 		for (int i = 0; i < crystalObjects.Count; i++)
 		{
 			if (crystalObjects[i].currentState == ObjectState.Inactive)
 			{
-				outputCoin = crystalObjects[i];
+				crystal = crystalObjects[i];
 				break;
 			}
 		}
-		if (outputCoin == null)
+		if (crystal == null)
 		{
 			GameObject obj = Instantiate(crystalGameObject, new Vector3(9999, 9999, 9999), Quaternion.identity) as GameObject;
 			obj.name = "new Crystal";
 			obj.transform.parent = cachedTransform;
-			CrystalObject obj2 = obj.GetComponent<CrystalObject>();
-			crystalObjects.Add(obj2);
-			outputCoin = obj2;
+			CrystalObject newCrystal = obj.GetComponent<CrystalObject>();
+			crystalObjects.Add(newCrystal);
+			crystal = newCrystal;
 		}
 
-		return outputCoin;
+		return crystal;
 	}
 
 	public void Clear()

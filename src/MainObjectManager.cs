@@ -23,11 +23,11 @@ public class ObjectMoveData : MonoBehaviour
 		while(true)
 		{
 			// Converting back to Vector3 on assignment sets z to 0.
-			Vector2 startPosition= targetTransform.position;
+			Vector2 currentPosition= targetTransform.position;
 			// Closes 2·deltaTime of the remaining gap each frame, about 3.3% at 60 fps, so the gap
 			// shrinks but never reaches exactly zero.
-			startPosition = Vector2.Lerp(startPosition, this.targetPosition, Time.deltaTime * 2F);
-			targetTransform.position = startPosition;
+			currentPosition = Vector2.Lerp(currentPosition, this.targetPosition, Time.deltaTime * 2F);
+			targetTransform.position = currentPosition;
 			yield return null;
 		}
 	}
@@ -84,9 +84,6 @@ public class MainObjectManager : Singleton<MainObjectManager>
 
 		int stage = GameManager.stage;
 		int floor = GameManager.currentFloor;
-		Vector2 sunPos = Vector2.zero;
-		Vector2 itemPos = Vector2.zero;
-		Vector2 dayPos = Vector2.zero;
 		if (stage < 5)
 		{
 			m_sunMoveData.targetPosition = new Vector2(0.0f, -0.22f);

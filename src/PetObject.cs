@@ -192,7 +192,7 @@ public class PetObject : ObjectBase
 	{
 		// All three arrows must be idle, so a volley never starts while any arrow is still in
 		// flight.
-		return (arrow[0].IsReady() && arrow[1].IsReady() && arrow[2].IsReady()) ? true : false;
+		return arrow[0].IsReady() && arrow[1].IsReady() && arrow[2].IsReady();
 	}
 	
 	public void FireArrow(Vector3 targetPos, System.Action arrowHit)
@@ -235,7 +235,7 @@ public class PetObject : ObjectBase
 
 				// Every recoloured block keeps the level of the first block, and all five take the
 				// next type in currentOrder.
-				int tmp = BlockManager.Instance.currentBlockList[0].level;
+				int firstBlockLevel = BlockManager.Instance.currentBlockList[0].level;
 				// Assumes currentBlockList holds at least five blocks.
 				for (int i=0; i<5 ; i++)
 				{
@@ -244,12 +244,12 @@ public class PetObject : ObjectBase
 					// spawned under the same condition.
 					if (!GameManager.Instance.isLowEndDevice)
 					{
-						ObjectPool.Spawn("fx_change_block", BlockManager.Instance.currentBlockList[i].cachedTransform.position, (Transform)null);
+						ObjectPool.Spawn("fx_change_block", BlockManager.Instance.currentBlockList[i].cachedTransform.position, null);
 					}
 
 					BlockManager.BlockType blockType = (BlockManager.BlockType)CharacterManager.Instance.currentOrder[0];
 
-					BlockManager.Instance.currentBlockList[i].SetBlock(blockLocalPos, blockType, tmp);
+					BlockManager.Instance.currentBlockList[i].SetBlock(blockLocalPos, blockType, firstBlockLevel);
 				}
 			}
 		}

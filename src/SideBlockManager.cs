@@ -63,8 +63,8 @@ public class SideBlockManager : ObjectBase
 		{
 			for (int k = 0; k < 2; k++)
 			{
-				int tmpid = (i * 2) + k;
-				wallObjects[(i * 2) + k].SetState(ObjectState.Active);
+				int blockIndex = (i * 2) + k;
+				wallObjects[blockIndex].SetState(ObjectState.Active);
 
 				if (k == 0)
 				{
@@ -73,29 +73,29 @@ public class SideBlockManager : ObjectBase
 					{
 						// Row y goes downward from blockStartY; with marginY 1.1, row 2 sits at
 						// -5.515 minus 2.2, which is -7.715.
-						wallObjects[tmpid].SetPosition(new Vector3(extraLeftBlockX, blockStartY - (marginY * i), 0));
+						wallObjects[blockIndex].SetPosition(new Vector3(extraLeftBlockX, blockStartY - (marginY * i), 0));
 					}
 					else
 					{
-						wallObjects[tmpid].SetPosition(new Vector3(leftBlockX, blockStartY - (marginY * i), 0));
+						wallObjects[blockIndex].SetPosition(new Vector3(leftBlockX, blockStartY - (marginY * i), 0));
 					}
 
-					wallObjects[tmpid].SetLeftSide(GameManager.stage);
+					wallObjects[blockIndex].SetLeftSide(GameManager.stage);
 				}
 				else
 				{
 					if (GameManager.stage != 1 && GameManager.stage < 5)
 					{
-						wallObjects[tmpid].SetPosition(new Vector3(extraRightBlockX, blockStartY - (marginY * i), 0));
+						wallObjects[blockIndex].SetPosition(new Vector3(extraRightBlockX, blockStartY - (marginY * i), 0));
 					}
 					else
 					{
-						wallObjects[tmpid].SetPosition(new Vector3(rightBlockX, blockStartY - (marginY * i), 0));
+						wallObjects[blockIndex].SetPosition(new Vector3(rightBlockX, blockStartY - (marginY * i), 0));
 					}
 
-					wallObjects[tmpid].SetRightSide(GameManager.stage);
+					wallObjects[blockIndex].SetRightSide(GameManager.stage);
 				}
-				wallObjects[tmpid].cachedTransform.localScale = new Vector2(1f, 1.25f);
+				wallObjects[blockIndex].cachedTransform.localScale = new Vector2(1f, 1.25f);
 			}
 		}
 	}
@@ -108,7 +108,7 @@ public class SideBlockManager : ObjectBase
 	{
 		for (int k = 0; k < 2; k++)
 		{
-			BackgroundObject obj = GetSideBlock() as BackgroundObject;
+			BackgroundObject obj = GetSideBlock();
 			obj.SetState(ObjectState.Active);
 
 			if (k == 0)
@@ -164,9 +164,9 @@ public class SideBlockManager : ObjectBase
 			GameObject go = Instantiate(blockWallGameObject, new Vector3(999f, 999f, 999f), Quaternion.identity) as GameObject;
 			go.name = "new side";
 			go.transform.parent = this.cachedTransform;
-			BackgroundObject defenseBlock = go.GetComponent<BackgroundObject>();
-			wallObjects.Add(defenseBlock);
-			obj = defenseBlock;
+			BackgroundObject newBlock = go.GetComponent<BackgroundObject>();
+			wallObjects.Add(newBlock);
+			obj = newBlock;
 		}
 		
 		return obj;

@@ -31,7 +31,7 @@ public class SkillArrow : MonoBehaviour
 	public bool IsReady()
 	{
 		// A zero end time marks the arrow as idle; Update resets it after each flight.
-		return (m_timeForArrow == 0.0f) ? true : false;
+		return m_timeForArrow == 0.0f;
 	}
 	
 	private void Update()
@@ -40,8 +40,8 @@ public class SkillArrow : MonoBehaviour
 		{
 			transform.position += (arrowTargetPos - arrowInitPos) * Time.deltaTime * 2;
 			Vector3 dir = (arrowTargetPos - arrowInitPos);
-			float rate = Mathf.Atan2(dir.y, dir.x) * 180 / 3.14159265359f;
-			transform.rotation = Quaternion.Euler(new Vector3(0, 0, rate));
+			float angle = Mathf.Atan2(dir.y, dir.x) * 180 / Mathf.PI;
+			transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 			m_deltaTimeForArrow += Time.deltaTime;
 		}
 		else

@@ -46,17 +46,11 @@ public class SpriteFade : MonoBehaviour
         {
             if(m_spriteRendererDataList[i].spriteRenderer != null)
             {
-                m_spriteRendererDataList[i].spriteRenderer.color = new Color(m_spriteRendererDataList[i].originColor.r,
-                                                                             m_spriteRendererDataList[i].originColor.g,
-                                                                             m_spriteRendererDataList[i].originColor.b,
-                                                                             m_spriteRendererDataList[i].originColor.a);
+                m_spriteRendererDataList[i].spriteRenderer.color = m_spriteRendererDataList[i].originColor;
             }
             else if(m_spriteRendererDataList[i].textMesh != null)
             {
-                m_spriteRendererDataList[i].textMesh.color = new Color(m_spriteRendererDataList[i].originColor.r,
-                                                                       m_spriteRendererDataList[i].originColor.g,
-                                                                       m_spriteRendererDataList[i].originColor.b,
-                                                                       m_spriteRendererDataList[i].originColor.a);
+                m_spriteRendererDataList[i].textMesh.color = m_spriteRendererDataList[i].originColor;
             }
         }
     }
@@ -129,18 +123,17 @@ public class SpriteFade : MonoBehaviour
     }
 
     /// <summary>
-    /// The object is activated only when the argument is true. That argument is alphaUpdate's
-    /// isFadeIn, so true fades in.
+    /// The object is activated only when isFadeIn is true, as alphaUpdate fades it in.
     /// </summary>
-    public void playFade(bool isFadeOut)
+    public void playFade(bool isFadeIn)
     {
         init();
-        if (isFadeOut && !m_cachedGameObject.activeSelf)
+        if (isFadeIn && !m_cachedGameObject.activeSelf)
         {
             m_cachedGameObject.SetActive(true);
         }
         StopCoroutine("alphaUpdate");
-        StartCoroutine("alphaUpdate", isFadeOut);
+        StartCoroutine("alphaUpdate", isFadeIn);
     }
 
     /// <summary>

@@ -32,10 +32,7 @@ public class UIButtonForBreakHurdle : UIButton
 				m_deltaPetSkillTime = 0f;
 				CharacterManager.Instance.pet.PlaySkillAnim(0.5f);
 				// The hit lands in the arrow callback, not when the arrow is fired.
-				System.Action fireCallBack = () => {
-					BreakHurdle();
-				};
-				CharacterManager.Instance.pet.FireArrow(transform.position, fireCallBack);
+				CharacterManager.Instance.pet.FireArrow(transform.position, BreakHurdle);
 			}else if(m_deltaPetSkillTime < 1f){
 				m_deltaPetSkillTime += Time.deltaTime;
 			}
