@@ -362,14 +362,12 @@ public class CharacterManager : ObjectBase
             m_GameManager.currentPlayType = GameManager.PlayType.Home;
         }
 
-        isAd = false;
-
         AudioManager.Instance.Play(true);
         isMoveAround = true;
 
         // The loop runs over enum values 0 to 36. Each case re-checks its threshold against saved
         // totals, so an achievement missed during play is reported at day end.
-        for(int i = 0; i < 37; i ++)
+        for(int i = 0; i < (int)GameCenterManager.AchievementName.EndofIndex; i ++)
 		{
             switch (i)
             {
@@ -1368,15 +1366,13 @@ public class CharacterManager : ObjectBase
 
         if (Time.time - digStartTime > digDelayTime)
         {
-            bool isBroken = false;
            // The hit power is slot 0's power, and the depth passed in is the line being dug,
            // counted from 1.
-           isBroken = currentBlock.Break(characters[0].info.power, breakLineCount + 1);
+           bool isBroken = currentBlock.Break(characters[0].info.power, breakLineCount + 1);
 
             // The hit sound is chosen by the GameObject name of the character in slot 0. Renaming
             // the objects silences this switch.
-            string soundName = characters[0].name;
-            switch(soundName)
+            switch(characters[0].name)
             {
                 case "character1":
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.Soil, true);
@@ -1389,7 +1385,7 @@ public class CharacterManager : ObjectBase
                     break;
             }
 
-            bool isMonster = false;
+            bool isStaminaOut = false;
             if (isBroken)
             {
                 // The very first broken block in the tutorial holds everything for the coin
@@ -1411,11 +1407,11 @@ public class CharacterManager : ObjectBase
                         {
                             // A true result is taken as stamina running out, which ends the day
                             // after this block is counted.
-                            isMonster = characters[0].DecreaseStamina();
+                            isStaminaOut = characters[0].DecreaseStamina();
                         }
                     }
 
-                    if (isMonster)
+                    if (isStaminaOut)
                     {
                         StopDigging();
                     }
@@ -1555,10 +1551,10 @@ public class CharacterManager : ObjectBase
                 // ends the day without counting the block.
                 if (!characters[0].isFeverMode)
                 {
-                    isMonster = characters[0].DecreaseStamina();
+                    isStaminaOut = characters[0].DecreaseStamina();
                 }
 
-                if (isMonster)
+                if (isStaminaOut)
                 {
                     for (int i = 0; i < 3; i++)
                     {
@@ -1934,10 +1930,6 @@ public class CharacterManager : ObjectBase
                 moveDeltaTime += Time.deltaTime;
             }
         }
-        else
-        {
-            return;
-        }
     }
 
     public void _UpdateSpeechBubble()
@@ -1957,10 +1949,6 @@ public class CharacterManager : ObjectBase
             {
                 speechDeltaTime += Time.deltaTime;
             }
-        }
-        else
-        {
-            return;
         }
     }
 
@@ -1987,22 +1975,22 @@ public class CharacterManager : ObjectBase
         // are removed to get n. The matching answer key is "stage-An". A key that contains "-Q"
         // but has no number parts throws in int.Parse.
         Dictionary<string, I18NCSVParser.LanguageData>.Enumerator enumTextDataList = I18NCSVParser.LanguageBag.GetEnumerator();
-        List<string> tempNumberList = new List<string>();
+        List<string> questionKeys = new List<string>();
 
         while (enumTextDataList.MoveNext())
         {
-            string textNumber = enumTextDataList.Current.Key;
-            if (textNumber.Contains("-Q"))
+            string key = enumTextDataList.Current.Key;
+            if (key.Contains("-Q"))
             {
-                tempNumberList.Add(textNumber);
+                questionKeys.Add(key);
             }
         }
 
-        for (int i = 0; i < tempNumberList.Count; i++)
+        for (int i = 0; i < questionKeys.Count; i++)
         {
-            string[] splitNumber = tempNumberList[i].Split('-');
+            string[] splitNumber = questionKeys[i].Split('-');
             int stageNumber = int.Parse(splitNumber[0]);
-            int answerNumber = int.Parse(Regex.Replace(splitNumber[1], @"\D", ""));
+            int scriptNumber = int.Parse(Regex.Replace(splitNumber[1], @"\D", ""));
 
             List<SpeechText> tempSpeechText = null;
             if (!m_speechDictionary.TryGetValue(stageNumber, out tempSpeechText))
@@ -2010,7 +1998,7 @@ public class CharacterManager : ObjectBase
                 tempSpeechText = new List<SpeechText>();
                 m_speechDictionary.Add(stageNumber, tempSpeechText);
             }
-            tempSpeechText.Add(new SpeechText(stageNumber, answerNumber, tempNumberList[i], stageNumber + "-A" + answerNumber));
+            tempSpeechText.Add(new SpeechText(stageNumber, scriptNumber, questionKeys[i], stageNumber + "-A" + scriptNumber));
 
 
         }

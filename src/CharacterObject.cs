@@ -133,7 +133,7 @@ public class CharacterObject : ObjectBase
 		// The ratio is against the helmet-scaled maximum. For example, stamina 10 and helmetEffect
 		// 1.3 give a maximum of 13, so 6.5 left shows 0.5.
 		float staminaRatio = info.currentStamina / (info.stamina * helmetEffect);
-		staminaBar.Set( staminaRatio / 1f );	
+		staminaBar.Set( staminaRatio );	
 
 		return isStaminaZero;
 	}
@@ -355,12 +355,11 @@ public class CharacterObject : ObjectBase
 	#endregion
 
 	#region Speech
-	public void Speak(SpeechText speechData , int rnd)
+	public void Speak(SpeechText speechData , int speakerIndex)
 	{
 		if(isSpeaking == false)
 		{					
-			SpeechText tempSpeechData = speechData;
-			speechText.text = I18NTexts.Get(tempSpeechData.question);
+			speechText.text = I18NTexts.Get(speechData.question);
 			// These locals hide the fields of the same names. Reply writes the fields instead.
 			float bubbleWidth = 0;
 				switch(PlayerPrefs.GetInt("Language",1))
@@ -393,9 +392,9 @@ public class CharacterObject : ObjectBase
 			bubbleBottomRight.localPosition = new Vector3(rightPos , -0.1f , 0);
 
 			// The partner index wraps over three characters, so characters needs at least three
-			// entries. For example, rnd 2 gives 0.
-			int changeIndex = (rnd+1) % 3;
-			m_CharacterManager.characters[changeIndex].Reply(speechData);
+			// entries. For example, speakerIndex 2 gives 0.
+			int partnerIndex = (speakerIndex+1) % 3;
+			m_CharacterManager.characters[partnerIndex].Reply(speechData);
 
 			speechBubble.SetActive(true);
 			speechDeltaTime = 0;
