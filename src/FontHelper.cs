@@ -41,59 +41,59 @@ public class FontHelper : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Returns null when no flag in fontData is set. Callers must handle a null font.
+	/// Returns null when no flag in fontType is set. Callers must handle a null font.
 	/// </summary>
-	public static Font Get (FontType fontData)
+	public static Font Get (FontType fontType)
 	{
-		Font tmp = null;
+		Font font = null;
 		
 		switch (SettingsManager.LanguageType)
 		{
 		case I18NLanguage.Korean :
-			if (fontData.title)
+			if (fontType.title)
 			{
-				tmp = Instance.fontKoreanTitle;					
+				font = Instance.fontKoreanTitle;					
 			}
-			else if (fontData.small)
+			else if (fontType.small)
 			{
-				tmp = Instance.fontKoreanSmall;				
+				font = Instance.fontKoreanSmall;				
 			}
-			else if (fontData.smallBold)
+			else if (fontType.smallBold)
 			{
-				tmp = Instance.fontKoreanSmallBold;
+				font = Instance.fontKoreanSmallBold;
 			}
 			break;
 		case I18NLanguage.English :
-			if (fontData.title)
+			if (fontType.title)
 			{
-				tmp = Instance.fontEnglishTitle;					
+				font = Instance.fontEnglishTitle;					
 			}
-			else if (fontData.small)
+			else if (fontType.small)
 			{
-				tmp = Instance.fontEnglishSmall;				
+				font = Instance.fontEnglishSmall;				
 			}
-			else if (fontData.smallBold)
+			else if (fontType.smallBold)
 			{
-				tmp = Instance.fontEnglishSmallBold;
+				font = Instance.fontEnglishSmallBold;
 			}
 			break;
 		// Languages other than Korean and English fall back to the Korean font set.
 		default :
-			if (fontData.title)
+			if (fontType.title)
 			{
-				tmp = Instance.fontKoreanTitle;					
+				font = Instance.fontKoreanTitle;					
 			}
-			else if (fontData.small)
+			else if (fontType.small)
 			{
-				tmp = Instance.fontKoreanSmall;				
+				font = Instance.fontKoreanSmall;				
 			}
-			else if (fontData.smallBold)
+			else if (fontType.smallBold)
 			{
-				tmp = Instance.fontKoreanSmallBold;
+				font = Instance.fontKoreanSmallBold;
 			}
 			break;
 		}
 								
-		return tmp;
+		return font;
 	}
 }

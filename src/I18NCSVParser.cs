@@ -86,16 +86,16 @@ public class I18NCSVParser
 				// Each row needs at least ten tab fields: id then nine languages in English,
 				// Korean, German, Russian, Turkish, Portuguese, Spanish, Simplified, Traditional
 				// order.
-				string[] parse = lines[i].Split('\t');
+				string[] fields = lines[i].Split('\t');
 
 				// multiline
-				for (int j = 1; j < parse.Length; j++)
+				for (int j = 1; j < fields.Length; j++)
 				{
-					parse[j] = CreateMultiLine(parse[j]);
+					fields[j] = CreateMultiLine(fields[j]);
 				}			
 
 				// A duplicate id throws from Dictionary.Add; empty lines were left out by the split.
-				LanguageBag.Add(parse[0], new LanguageData(parse[1] ,parse[2], parse[3], parse[4], parse[5], parse[6], parse[7], parse[8], parse[9]));
+				LanguageBag.Add(fields[0], new LanguageData(fields[1] ,fields[2], fields[3], fields[4], fields[5], fields[6], fields[7], fields[8], fields[9]));
 			}
 			isLoad = true;
 		}
@@ -109,11 +109,11 @@ public class I18NCSVParser
 		string result = null;
 		if (text.Contains("^"))
 		{
-			string[] parse = text.Split('^');
-			for (int i = 0; i < parse.Length; i++)
+			string[] parts = text.Split('^');
+			for (int i = 0; i < parts.Length; i++)
 			{
-				result += parse[i];
-				if (i != (parse.Length - 1)) result += "\n";					
+				result += parts[i];
+				if (i != (parts.Length - 1)) result += "\n";					
 			}
 		}
 		else

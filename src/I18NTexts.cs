@@ -29,7 +29,7 @@ public class I18NTexts
         while (retry)
         {
             retry = false;
-            I18NLanguage language = (I18NLanguage)PlayerPrefs.GetInt("Language", 1);
+            I18NLanguage language = (I18NLanguage)PlayerPrefs.GetInt("Language", (int)I18NLanguage.Korean);
 
 		    if(string.IsNullOrEmpty(id))
 		        throw new Exception("[I18NLabel] id가 없음");
@@ -71,7 +71,7 @@ public class I18NTexts
                 // An out-of-range stored language is reset to Korean and the lookup runs again, so
                 // the loop repeats at most once.
                 default:
-                PlayerPrefs.SetInt("Language", 1);
+                PlayerPrefs.SetInt("Language", (int)I18NLanguage.Korean);
                 retry = true;
                 break;
             }
@@ -82,8 +82,7 @@ public class I18NTexts
 
 	public static string Get(int id)
 	{
-		string _id = id.ToString();
-		return Get(_id);
+		return Get(id.ToString());
 	}
 
 

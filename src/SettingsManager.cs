@@ -43,38 +43,37 @@ public class SettingsManager : MonoBehaviour
 			switch (Application.systemLanguage)
 			{
 			case SystemLanguage.Korean:
-				PlayerPrefs.SetInt("Language", 1);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.Korean);
 				break;
 
 			case SystemLanguage.German:
-				PlayerPrefs.SetInt("Language", 3);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.German);
 				break;
 				
 			case SystemLanguage.Russian:
-				PlayerPrefs.SetInt("Language", 4);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.Russian);
 				break;
 				
 			case SystemLanguage.Turkish:
-				PlayerPrefs.SetInt("Language", 5);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.Turkish);
 				break;
 				
 			case SystemLanguage.Portuguese:
-				PlayerPrefs.SetInt("Language", 6);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.Portuguese);
 				break;
 				
 			case SystemLanguage.Chinese:
-				PlayerPrefs.SetInt("Language", 8);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.Chinese_Simplified);
 				break;
 
 			default:
-				PlayerPrefs.SetInt("Language", 2);
+				PlayerPrefs.SetInt("Language", (int)I18NLanguage.English);
 				break;
 			}
 		}
 
-		// The stored number is cast directly to I18NLanguage, so those enum values must match the
-		// numbers written above.
-		LanguageType = (I18NLanguage)PlayerPrefs.GetInt("Language", 1);
+		// The stored number is the I18NLanguage value written above, cast back.
+		LanguageType = (I18NLanguage)PlayerPrefs.GetInt("Language", (int)I18NLanguage.Korean);
 	}
 
 	/// <summary>

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using SA.Common.Pattern;
-
 /// <summary>
 /// Copies GameManager.ObjectId to the clipboard and confirms it with an Android toast.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SA.Common.Pattern;
 
 public class UIButtonForSave : UIButton
 {
@@ -10,8 +9,8 @@ public class UIButtonForSave : UIButton
 
         if (!Tutorial.Instance.isPlay || !Tutorial.Instance.isButtonLock)
         {
-            // State 0 is allowed as well as UI, so the save also works from the home screen.
-            if (GameManager.Instance.currentPlayType == GameManager.PlayType.UI ||((int)GameManager.Instance.currentPlayType == 0))
+            // Main is allowed as well as UI, so the save also works from the main screen.
+            if (GameManager.Instance.currentPlayType == GameManager.PlayType.UI ||(GameManager.Instance.currentPlayType == GameManager.PlayType.Main))
             {
                 if (press)
                 {

@@ -5,7 +5,7 @@ public class UIButtonForSetNotification : UIButton
     public override void OnPress(bool press, Vector2 startPos)
     {
         base.OnPress(press, startPos);
-        if (GameManager.Instance.currentPlayType == GameManager.PlayType.UI || (int)GameManager.Instance.currentPlayType == 0)
+        if (GameManager.Instance.currentPlayType == GameManager.PlayType.UI || GameManager.Instance.currentPlayType == GameManager.PlayType.Main)
         {
             if (press)
             {

@@ -8,8 +8,8 @@ public class UIButtonForSettings : UIButton {
         {
             if (press)
             {
-                // Like the save button, this works from state 0 as well as Home.
-                if (GameManager.Instance.currentPlayType == GameManager.PlayType.Home || (int)GameManager.Instance.currentPlayType == 0)
+                // Like the save button, this works from Main as well as Home.
+                if (GameManager.Instance.currentPlayType == GameManager.PlayType.Home || GameManager.Instance.currentPlayType == GameManager.PlayType.Main)
                 {
                     AudioManager.Instance.PlaySFX(AudioManager.SFXType.ButtonClick);
                     IngameUIManager.Instance.OpenSettings();
