@@ -12,7 +12,7 @@ public class AnalyzeManager
 	/// </summary>
 	private const string UnityprojectId = "YOUR_UNITY_PROJECT_ID";
 	public const string FLURRY_KEY = "YOUR_FLURRY_API_KEY";
-	static GoogleAnalyticsV4 googleAnalystics = null;
+	static GoogleAnalyticsV4 googleAnalytics = null;
 	
 	/// <summary>
 	/// Event names sent to both services come from ToString on these members, so renaming one
@@ -69,7 +69,7 @@ public class AnalyzeManager
 	{
 		init ();
 		// Google
-		googleAnalystics.LogEvent (
+		googleAnalytics.LogEvent (
 			new EventHitBuilder ()
 				.SetEventCategory (category.ToString ())
 				.SetEventAction (action.ToString ())
@@ -86,13 +86,8 @@ public class AnalyzeManager
 	public static void retention(CategoryType category, ActionType action, Dictionary<string,string> param)
 	{
 		init ();
-		Dictionary<string,object> newParam = new Dictionary<string, object> ();
-		foreach (KeyValuePair <string,string> keyValue in param) {
-			newParam.Add (keyValue.Key, keyValue.Value);
-		}
-
 		// Google
-		googleAnalystics.LogEvent (
+		googleAnalytics.LogEvent (
 			new EventHitBuilder ()
 				.SetEventCategory (category.ToString ())
 				.SetEventAction (action.ToString ())
@@ -110,19 +105,14 @@ public class AnalyzeManager
 	{
 		init ();
 
-		googleAnalystics.LogTiming (new TimingHitBuilder ().SetTimingCategory (category.ToString ()));
+		googleAnalytics.LogTiming (new TimingHitBuilder ().SetTimingCategory (category.ToString ()));
 		FlurryAndroid.logEvent(action.ToString (), true);
 	}
 
 	public static void timedEventStart(CategoryType category, ActionType action, Dictionary<string,string> param)
 	{
 		init ();
-		Dictionary<string,object> newParam = new Dictionary<string, object> ();
-		foreach (KeyValuePair <string,string> keyValue in param) {
-			newParam.Add (keyValue.Key, keyValue.Value);
-		}
-
-		googleAnalystics.LogTiming (new TimingHitBuilder ().SetTimingCategory (category.ToString ()));
+		googleAnalytics.LogTiming (new TimingHitBuilder ().SetTimingCategory (category.ToString ()));
 		FlurryAndroid.logEvent(action.ToString (), param, true);
 	}
 
@@ -148,7 +138,7 @@ public class AnalyzeManager
 	{
 		init ();
 		// The action name is the transaction id, and its price part is the amount: crystalPurchase0_99 is 0.99.
-		googleAnalystics.LogTransaction (action.ToString (), string.Empty, double.Parse (action.ToString ().Substring ("crystalPurchase".Length).Replace ('_', '.'), System.Globalization.CultureInfo.InvariantCulture), 0, 0);
+		googleAnalytics.LogTransaction (action.ToString (), string.Empty, double.Parse (action.ToString ().Substring ("crystalPurchase".Length).Replace ('_', '.'), System.Globalization.CultureInfo.InvariantCulture), 0, 0);
 		FlurryAndroid.logEvent(action.ToString(),false);
 	}
 	
@@ -163,23 +153,23 @@ public class AnalyzeManager
 			// events.
 			m_isInit = true;
 
-			googleAnalystics = GameManager.Instance.googleanalystics;
-			googleAnalystics.DispatchHits ();
+			googleAnalytics = GameManager.Instance.googleanalystics;
+			googleAnalytics.DispatchHits ();
 
 			// Start Session
-			googleAnalystics.StartSession ();
+			googleAnalytics.StartSession ();
 			FlurryAndroid.onStartSession (FLURRY_KEY,false,false);
 
 		}
 	}
 
 	/// <summary>
-	/// Needs init to have run first; googleAnalystics stays null until then.
+	/// Needs init to have run first; googleAnalytics stays null until then.
 	/// </summary>
 	public static void OnApplicationQuit()
 	{
-		googleAnalystics.StopSession ();
-		googleAnalystics.Dispose ();
+		googleAnalytics.StopSession ();
+		googleAnalytics.Dispose ();
 		FlurryAndroid.onEndSession ();
 
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FPSDisplay : MonoBehaviour
 {
 
-	float timeA;
+	float windowStartTime;
 	public int fps;
 	public int lastFPS;
 	public GUIStyle textStyle;
@@ -11,7 +11,7 @@ public class FPSDisplay : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		timeA = Time.timeSinceLevelLoad;
+		windowStartTime = Time.timeSinceLevelLoad;
 	}
 
 	// Update is called once per frame
@@ -19,14 +19,14 @@ public class FPSDisplay : MonoBehaviour
 	{
 		// Counts frames in roughly one-second windows; the +1 counts the frame that closes the
 		// window.
-		if (Time.timeSinceLevelLoad - timeA <= 1)
+		if (Time.timeSinceLevelLoad - windowStartTime <= 1)
 		{
 			fps++;
 		}
 		else
 		{
 			lastFPS = fps + 1;
-			timeA = Time.timeSinceLevelLoad;
+			windowStartTime = Time.timeSinceLevelLoad;
 			fps = 0;
 		}
 	}

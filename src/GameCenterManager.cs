@@ -187,10 +187,6 @@ public class GameCenterManager : MonoBehaviour
 	{
 		AchievementList.Clear();
 		
-		AchievementInfo info = new AchievementInfo();
-		
-		info.Init();
-		
 		// Reading past the end of AchievementIDList throws if the enum has more entries than the
 		// ID list.
 		for (int i = 0; i < (int)AchievementName.EndofIndex; i++)

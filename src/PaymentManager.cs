@@ -54,12 +54,9 @@ public class PaymentManager : MonoBehaviour {
 		}
 	}
 	
-	public static void purchase(ItemId _sku)
+	public static void purchase(ItemId itemId)
 	{		
-		string sku;
-		sku = _sku.ToString();
-		
-		AndroidInAppPurchaseManager.Client.Purchase(sku);
+		AndroidInAppPurchaseManager.Client.Purchase(itemId.ToString());
 		
 	}
 	
@@ -266,8 +263,6 @@ public class PaymentManager : MonoBehaviour {
 		
 		if(result.isSuccess) {							
 			_isInited = true;
-		}else{
-			
 		}
 	}
 }

@@ -42,9 +42,9 @@ public class UIButton : UITouchEventHandler
 		m_initScale = m_cachedTransform.localScale;
 	}
 	
-	public void SetInitScale(Vector3 _sacle)
+	public void SetInitScale(Vector3 scale)
 	{
-		m_initScale = _sacle;
+		m_initScale = scale;
 	}
 	
 	public override void OnHover (bool hover)
@@ -147,16 +147,6 @@ public class UIButton : UITouchEventHandler
 			if(m_cachedTransform.animation != null && m_cachedTransform.animation.isPlaying) 
 			{
 				m_cachedTransform.animation.Stop();
-			}
-		}
-		else
-		{
-			if(isUseHoverAction)
-			{
-				if(m_isActHover)
-				{
-					
-				}
 			}
 		}
 	}

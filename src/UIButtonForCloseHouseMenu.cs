@@ -13,7 +13,6 @@ public class UIButtonForCloseHouseMenu : UIButton
 					if (press) {
 						AudioManager.Instance.PlaySFX (AudioManager.SFXType.ButtonClick, true); 
 						transform.localScale = new Vector3(0.9f,0.9f,1f);
-						// Both false arguments are passed as they stand.
 						IngameUIManager.Instance.CloseHouseMenu (false, false);
 					} else {
 						transform.localScale = Vector3.one;

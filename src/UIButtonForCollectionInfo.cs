@@ -50,11 +50,11 @@ public class UIButtonForCollectionInfo : UIButton
             {
                 // The open panel may belong to another slot, so close that one first by its stored
                 // index.
-                int temp = IngameUIManager.Instance.collectionUI.selectitem;
+                int openItem = IngameUIManager.Instance.collectionUI.selectitem;
 
-                IngameUIManager.Instance.collectionUI.itemInfos[temp].Play("CloseItemInfo1");
+                IngameUIManager.Instance.collectionUI.itemInfos[openItem].Play("CloseItemInfo1");
                 // Resets the collider of the slot that was open, which may not be this one.
-                IngameUIManager.Instance.collectionUI.ItemSlot[temp].transform.parent.GetComponent<BoxCollider2D>().size = new Vector2(0.25f, 0.3f);
+                IngameUIManager.Instance.collectionUI.ItemSlot[openItem].transform.parent.GetComponent<BoxCollider2D>().size = new Vector2(0.25f, 0.3f);
                 
                 if (IngameUIManager.Instance.collectionUI.selectitem != itemId)
                 {

@@ -10,11 +10,11 @@ public class UIButtonForFreeCoins : UIButton
         base.OnPress(press, startPos);
 
         // The button's resting scale; both pressed and released scales are relative to it.
-        float dis_scale = 0.8152786f;
+        float restScale = 0.8152786f;
         
         if (press)
         {
-            transform.localScale = new Vector3(dis_scale * 0.9f, dis_scale * 0.9f, 1);
+            transform.localScale = new Vector3(restScale * 0.9f, restScale * 0.9f, 1);
 
             if (GameManager.placement != null && GameManager.placement.IsContentReady())
             {
@@ -30,7 +30,7 @@ public class UIButtonForFreeCoins : UIButton
 
         else
         {
-            transform.localScale = dis_scale * Vector3.one;
+            transform.localScale = restScale * Vector3.one;
         }
     }
 }

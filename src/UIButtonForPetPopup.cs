@@ -28,9 +28,9 @@ public class UIButtonForPetPopup : UIButton
         SetButtonType(curButtonType);
     }
 
-    public void SetButtonType(ButtonTypePetDialog s)
+    public void SetButtonType(ButtonTypePetDialog buttonType)
     {
-        curButtonType = s;
+        curButtonType = buttonType;
         switch (curButtonType)
         {
             case ButtonTypePetDialog.Purchase:

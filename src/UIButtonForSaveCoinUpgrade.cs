@@ -9,18 +9,18 @@ public class UIButtonForSaveCoinUpgrade : UIButton
     /// </summary>
     public static int getcrystalPrice()
     {
-        int resultParty1 = 1;
-        int resultParty2 = 0;
+        int price = 1;
+        int levelsInStep = 0;
         for (int j = 0; j < GameManager.saveCoinLevel; j++)
         {
-            resultParty2++;
-            if (resultParty2 == 9)
+            levelsInStep++;
+            if (levelsInStep == 9)
             {
-                resultParty2 = 0;
-                resultParty1++;
+                levelsInStep = 0;
+                price++;
             }
         }
-        return resultParty1;
+        return price;
 
     }
     public override void OnPress(bool press, Vector2 startPos)

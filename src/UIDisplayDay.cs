@@ -15,7 +15,7 @@ public class UIDisplayDay : ObjectBase {
     public float alphaSpeed = 1;
 
     private float m_deltaTimeForAlpha = 0.0f;
-    private bool isColor = false;
+    private bool isFadingIn = false;
     public Color baseColor;
 
     private void Update()
@@ -37,7 +37,7 @@ public class UIDisplayDay : ObjectBase {
 
     private void _UpdateAlphaAnimation()
     {
-        if(!isColor)
+        if(!isFadingIn)
         {
             return ;
         }
@@ -46,7 +46,7 @@ public class UIDisplayDay : ObjectBase {
         textMesh.color = new Color(baseColor.r, baseColor.g, baseColor.b, m_deltaTimeForAlpha);
         if(m_deltaTimeForAlpha >= 1.0f)
         {
-            isColor = false;
+            isFadingIn = false;
             m_deltaTimeForAlpha = 0;
             textMesh.color = new Color(baseColor.r, baseColor.g, baseColor.b, 1.0f);
         }
@@ -69,6 +69,6 @@ public class UIDisplayDay : ObjectBase {
     IEnumerator AlphaOn()
     {
         yield return new WaitForSeconds(1.3f);
-        isColor = true;
+        isFadingIn = true;
     }
 }
