@@ -10,18 +10,12 @@ public class GameCenterManager : MonoBehaviour
 		public AchievementType AchievementType;
 		public int AchievementMAX;
 		
-		public AchievementInfo() { }
 		public AchievementInfo(int index, string id, AchievementType type, int max)
 		{
 			AchievementIndex = index;
 			AchievementID = id;
 			AchievementType = type;
 			AchievementMAX = max;
-		}
-		
-		public void Init()
-		{
-
 		}
 	}	
 
